@@ -629,8 +629,8 @@ public class GameManager3 : ILMonoBehaviour
     /// </summary>
     IEnumerator LanbetroYes()
     {
-        // The integer overload excludes the max, so the value is 1 to 4.
-        welldoneNumber = UnityEngine.Random.Range(1, 5);
+        // The integer overload excludes the max, so the value is 1 to 5.
+        welldoneNumber = UnityEngine.Random.Range(1, 6);
 
         // Different animation sets are used before the first correct answer and after it.
         if (finishNumber == 0)
@@ -701,8 +701,8 @@ public class GameManager3 : ILMonoBehaviour
     {
 
 
-        // The integer overload excludes the max, so the value is 1 to 5.
-        mistakeNumber = UnityEngine.Random.Range(1, 6);
+        // The integer overload excludes the max, so the value is 1 to 6.
+        mistakeNumber = UnityEngine.Random.Range(1, 7);
 
         if (finishNumber == 0)
         {

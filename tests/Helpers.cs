@@ -93,5 +93,40 @@ public abstract class SceneTest
         Assert.True(EngineHost.RunUntil(() => Scene == name, seconds), "scene " + name + " did not load; now " + Scene);
     }
 
+    /// <summary>Plays the rounds as a child would: waits for each sound and taps what carries it.
+    /// Before the first right tap, one wrong tap, which must bring a mistake clip and the same
+    /// sound again.</summary>
+    protected static void PlayRounds(string[] sounds, int rounds, string mistake, Func<string, GameObject> right, Func<string, GameObject> wrong)
+    {
+        string[] lines = sounds.Select(k => "[audio] " + k).ToArray();
+        int mark = 0;
+        for (int i = 0; i < rounds; i++)
+        {
+            string sound = Await(mark, lines).Substring(8);
+            EngineHost.Run(1.5f);
+            if (i == 0)
+            {
+                mark = Mark;
+                EngineHost.Tap(wrong(sound));
+                Assert.Equal("[audio] " + sound, Await(mark, lines));
+                Assert.Contains(Since(mark), l => l.StartsWith("[audio] " + mistake));
+                EngineHost.Run(1.5f);
+            }
+            mark = Mark;
+            EngineHost.Tap(right(sound));
+        }
+    }
+
+    protected static void EndsInLoading(GameObject gameOver)
+    {
+        Assert.True(EngineHost.RunUntil(() => gameOver.activeSelf, 60), "GameOver_new_1 was not shown");
+        Assert.NotEqual("Loading", Scene);
+        AwaitScene("Loading", 6);
+        Assert.Equal("Main_Scene", CommonData.curGameName);
+        NoErrors();
+    }
+
+    protected static IEnumerable<string> Touches() { return Numbered("touch_right", 1, 5).Concat(Numbered("touch_fault", 1, 6)); }
+
     protected static void NoErrors() { Assert.Empty(EngineHost.Errors); }
 }

@@ -23,31 +23,12 @@ public class ListeningTests : SceneTest
         return root;
     }
 
-    /// <summary>Plays the rounds as a child would: waits for each sound and taps a character that
-    /// carries it. Before the first right tap, one wrong tap, which must bring a mistake clip and
-    /// the same sound again.</summary>
     static void Play(Dictionary<string, string[]> answers, int rounds, string mistake)
     {
-        string[] sounds = answers.Keys.Select(k => "[audio] " + k).ToArray();
         HashSet<string> used = new HashSet<string>();
-        int mark = 0;
-        for (int i = 0; i < rounds; i++)
-        {
-            string sound = Await(mark, sounds).Substring(8);
-            EngineHost.Run(1.5f);
-            if (i == 0)
-            {
-                mark = Mark;
-                EngineHost.Tap(GameObject.Find(answers.First(a => a.Key != sound).Value[0]));
-                Assert.Equal("[audio] " + sound, Await(mark, sounds));
-                Assert.Contains(Since(mark), l => l.StartsWith("[audio] " + mistake));
-                EngineHost.Run(1.5f);
-            }
-            string right = answers[sound].First(n => !used.Contains(n));
-            used.Add(right);
-            mark = Mark;
-            EngineHost.Tap(GameObject.Find(right));
-        }
+        PlayRounds(answers.Keys.ToArray(), rounds, mistake,
+            sound => { string name = answers[sound].First(n => !used.Contains(n)); used.Add(name); return GameObject.Find(name); },
+            sound => GameObject.Find(answers.First(a => a.Key != sound).Value[0]));
     }
 
     static readonly Dictionary<string, string[]> SevenInitials = new Dictionary<string, string[]> {
@@ -59,14 +40,6 @@ public class ListeningTests : SceneTest
         { "sound_m", new[] { "character13", "character14" } }, { "sound_f", new[] { "character15", "character16" } } };
 
     static IEnumerable<string> Praise() { return Numbered("welldone", 1, 5).Concat(Numbered("mistake", 1, 6)); }
-
-    static void EndsInLoading(GameObject gameOver)
-    {
-        Assert.True(EngineHost.RunUntil(() => gameOver.activeSelf, 30));
-        AwaitScene("Loading", 6);
-        Assert.Equal("Main_Scene", CommonData.curGameName);
-        NoErrors();
-    }
 
     [Fact]
     public void GameFireEndsInLoadingAfterSevenRightTaps()

@@ -1,0 +1,98 @@
+using System.Linq;
+using DragonBones;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 9 to 13: the water, mushroom, wolf, deer and apple games.</summary>
+public class PictureGameTests : SceneTest
+{
+    static string Last(GameObject go) { return go.GetComponent<UnityArmatureComponent>().animation.lastAnimationName; }
+
+    static GameObject Host(string script, params string[] players)
+    {
+        GameObject host = Obj(script);
+        foreach (string p in players) Player(p, host.transform);
+        return host;
+    }
+
+    [Fact]
+    public void WaterGameEndsInLoadingAfterSevenRightDrops()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("BigWater", 0, -3);
+        GameObject drops = Obj("SmallWaters");
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject drop = Obj("SmallWaterWithWord" + i, -6 + 2 * i, 2, drops.transform);
+            drop.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1);
+            Armature("SmallWater", -6 + 2 * i, 2, drop.transform);
+            Armature("Word", -6 + 2 * i, 2, drop.transform);
+        }
+        GameObject host = Host("WaterGame", "Scene_AudioPlayer", "BigWaterAudioPlayer", "SmallWaterAudioPlayer");
+        Loader(host, "WaterGame", null, Numbered("word", 0, 6).Concat(Touches()).Concat(new[] {
+            "lanbetro_start", "lanbetro_end", "bigWater", "smallWaterFault", "smallWaterRight", "smallWaterHide", "firstGameWordShow" }));
+        // Each drop's word plays clips 1 + 3k to 3 + 3k for word k.
+        System.Func<string, GameObject> dropOf = word => Enumerable.Range(0, 7).Select(i => drops.transform.Find("SmallWaterWithWord" + i).gameObject)
+            .First(d => (int.Parse(Last(d.transform.Find("Word").gameObject)) - 1) / 3 == int.Parse(word.Substring(4)));
+        PlayRounds(Numbered("word", 0, 6).ToArray(), 7, "touch_fault", dropOf,
+            word => dropOf(word == "word0" ? "word1" : "word0"));
+        EndsInLoading(gameOver);
+    }
+
+    static readonly string[] Syllables = { "audio_lv", "audio_lu", "audio_nv", "audio_ni", "audio_tu", "audio_ti", "audio_di", "audio_da" };
+
+    [Fact]
+    public void MoguGameEndsInLoadingAfterEightRightMushrooms()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("lanbetro", -7, -3);
+        GameObject mogus = Obj("moguAni");
+        for (int i = 1; i <= 8; i++)
+        {
+            GameObject mg = Obj("mg" + i, -7 + 2 * i, 2, mogus.transform);
+            Armature("mg", -7 + 2 * i, 2, mg.transform);
+            Armature("zm", -7 + 2 * i, 2, mg.transform, true);
+            Armature("cao", -7 + 2 * i, 1, mg.transform);
+        }
+        GameObject lan = Obj("lan", 5, -3);
+        Obj("lanUp", 5, -2, lan.transform);
+        GameObject basket = Obj("mogu", 5, -3, lan.transform);
+        for (int i = 1; i <= 8; i++) Obj("mogu" + i, 5, -3, basket.transform).AddComponent<SpriteRenderer>();
+        LanbetroMonoBehaviour loader = Loader(Host("MoguGame", "audioPlayer", "mogu_audio", "word_audio"), "MoguGame", null,
+            Syllables.Concat(Touches()).Concat(new[] { "lanbetro_start", "lanbetro_end", "moguShow", "moguInto", "WordFault", "WordRight", "WordShow" }));
+        loader.objectParams = loader.objectParams.Concat(Numbered("mg", 1, 8).Select(n => new ObjectParam { name = n, value = new Texture2D(64, 64) })).ToArray();
+        // The syllable of index v (1 to 8) idles on clip 4v - 3.
+        System.Func<string, GameObject> zmOf = sound => Enumerable.Range(1, 8).Select(i => mogus.transform.Find("mg" + i + "/zm").gameObject)
+            .First(z => (int.Parse(Last(z)) + 3) / 4 == System.Array.IndexOf(Syllables, sound) + 1);
+        PlayRounds(Syllables, 8, "touch_fault", zmOf, sound => zmOf(sound == Syllables[0] ? Syllables[1] : Syllables[0]));
+        EndsInLoading(gameOver);
+    }
+
+    [Fact]
+    public void WolfGameEndsInLoadingAfterSevenRightWolves()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("StoneHuman", 0, -3);
+        Armature("WolfEffect", 0, 0);
+        GameObject wolves = Obj("Wolfs");
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject wolf = Obj("WolfWithWord" + i, -6 + 2 * i, 2, wolves.transform);
+            wolf.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1);
+            Armature("Wolf", -6 + 2 * i, 2, wolf.transform);
+            Armature("Word", -6 + 2 * i, 2, wolf.transform);
+            Obj("EffectPos", -6 + 2 * i, 1, wolf.transform);
+            Obj("StoneHumanPos", -6 + 2 * i, 0, wolf.transform);
+        }
+        Loader(Host("WolfGame", "Scene_AudioPlayer", "HumanAudioPlayer", "WolfAudioPlayer", "WordAudioPlayer"), "WolfGame", null,
+            Numbered("word", 0, 6).Concat(Touches()).Concat(new[] { "lanbetro_start", "lanbetro_end", "wolf2", "wolf5", "human1", "human2", "human4", "humanRight", "wordHide" }));
+        // Each wolf's word plays clips 1 + 3k to 3 + 3k for word k.
+        System.Func<string, GameObject> wolfOf = word => Enumerable.Range(0, 7).Select(i => wolves.transform.Find("WolfWithWord" + i).gameObject)
+            .First(w => (int.Parse(Last(w.transform.Find("Word").gameObject)) - 1) / 3 == int.Parse(word.Substring(4)));
+        PlayRounds(Numbered("word", 0, 6).ToArray(), 7, "touch_fault", wolfOf, word => wolfOf(word == "word0" ? "word1" : "word0"));
+        EndsInLoading(gameOver);
+    }
+}

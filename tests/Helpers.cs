@@ -84,7 +84,8 @@ public abstract class SceneTest
     {
         string found = null;
         EngineHost.RunUntil(() => (found = Since(mark).LastOrDefault(lines.Contains)) != null, 30);
-        Assert.True(found != null, "none of " + string.Join(", ", lines) + " within 30 s");
+        Assert.True(found != null, "none of " + string.Join(", ", lines) + " within 30 s; last lines:\n"
+            + string.Join("\n", EngineHost.Output.Skip(Math.Max(0, EngineHost.Output.Count - 40))));
         return found;
     }
 

@@ -95,4 +95,29 @@ public class PictureGameTests : SceneTest
         PlayRounds(Numbered("word", 0, 6).ToArray(), 7, "touch_fault", wolfOf, word => wolfOf(word == "word0" ? "word1" : "word0"));
         EndsInLoading(gameOver);
     }
+
+    [Fact]
+    public void DeerGameEndsInLoadingAfterEightRightBubbles()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("jingling", -6, -3);
+        Armature("xiaolu", 6, -3);
+        GameObject bubbles = Obj("qp");
+        for (int i = 1; i <= 8; i++) Armature("qp" + i, -9 + 2 * i, 2, bubbles.transform, true);
+        GameObject pos = Obj("pos");
+        Obj("pos-normal", -4, 0, pos.transform);
+        Obj("pos-first", 0, 1, pos.transform);
+        Obj("pos-second", 4, 0, pos.transform);
+        Loader(Host("DeerGame", "audioPlayer", "miqiuAudio", "hpAudio", "xiaoluAudio", "qipaoAudio", "guangqiuAudio"), "DeerGame", null,
+            Syllables.Concat(Touches()).Concat(new[] { "lanbetro_start", "lanbetro_end", "miqiu10", "miqiu11", "miqiu12", "miqiu13",
+                "hp1", "hp11", "xiaolu3", "qipao2", "qipao3", "qipao4", "qipaoshow", "addHp" }),
+            Armature("guangqiu", -4, 0), Armature("hpSlider", 0, 4));
+        // The bubble of index v (1 to 8) plays clips 4v - 3 to 4v; v counts in this game's order.
+        string[] order = { "audio_da", "audio_di", "audio_lu", "audio_lv", "audio_ni", "audio_nv", "audio_tu", "audio_ti" };
+        System.Func<string, GameObject> bubbleOf = sound => Enumerable.Range(1, 8).Select(i => bubbles.transform.Find("qp" + i).gameObject)
+            .First(b => (int.Parse(Last(b)) + 3) / 4 == System.Array.IndexOf(order, sound) + 1);
+        PlayRounds(order, 8, "qipao3", bubbleOf, sound => bubbleOf(sound == order[0] ? order[1] : order[0]));
+        EndsInLoading(gameOver);
+    }
 }

@@ -120,4 +120,28 @@ public class PictureGameTests : SceneTest
         PlayRounds(order, 8, "qipao3", bubbleOf, sound => bubbleOf(sound == order[0] ? order[1] : order[0]));
         EndsInLoading(gameOver);
     }
+
+    [Fact]
+    public void AppleGameEndsInLoadingAfterEightRightApples()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("lanbetro", -7, -3);
+        GameObject tree = Obj("Apples");
+        for (int i = 1; i <= 8; i++) Armature("pg_" + i, -9 + 2 * i, 2, tree.transform, true);
+        GameObject basket = Obj("lan", 5, -3);
+        for (int i = 1; i <= 8; i++) Obj("apple_" + i, 5, -3, basket.transform);
+        string[] words = { "audio_ba", "audio_bo", "audio_fa", "audio_fu", "audio_ma", "audio_mo", "audio_pa", "audio_pi" };
+        Loader(Host("AppleGame", "audioPlayer", "appleAudio"), "AppleGame", null,
+            words.Concat(Touches()).Concat(new[] { "lanbetro_start", "lanbetro_end", "touchAudio", "appleShowAudio", "appleAudioDown", "appleAudioInLan" }));
+        // Apple type t (the word's place, from 1) idles on this clip before any tap.
+        string[] idle = { "28", "32", "8", "4", "16", "12", "20", "24" };
+        EngineHost.Step();
+        EngineHost.Step();
+        GameObject[] apples = Enumerable.Range(1, 8).Select(i => tree.transform.Find("pg_" + i).gameObject).ToArray();
+        string[] typeWord = apples.Select(a => words[System.Array.IndexOf(idle, Last(a))]).ToArray();
+        System.Func<string, GameObject> appleOf = word => apples[System.Array.IndexOf(typeWord, word)];
+        PlayRounds(words, 8, "touch_fault", appleOf, word => appleOf(word == words[0] ? words[1] : words[0]));
+        EndsInLoading(gameOver);
+    }
 }

@@ -438,7 +438,7 @@ public class ancientTree_all_2 : ILMonoBehaviour
 
     IEnumerator rightAudio()
     {
-        int _rightAudio = UnityEngine.Random.Range(1,5);
+        int _rightAudio = UnityEngine.Random.Range(1,6);
         switch(_rightAudio)
         {
             case 1:
@@ -475,7 +475,7 @@ public class ancientTree_all_2 : ILMonoBehaviour
         {
             _jiujiu.animation.Play("13_0", -1);
         }
-        int _rightAudio = UnityEngine.Random.Range(1, 6);
+        int _rightAudio = UnityEngine.Random.Range(1, 7);
         switch (_rightAudio)
         {
             case 1:

@@ -361,8 +361,8 @@ public class ancientTree_all_3 : ILMonoBehaviour {
 　　 AudioSource.PlayClipAtPoint(mouse_2, new Vector3(0,0,-10), 1);
 		_mouseList [_index].mouseShot ();
 		_mouseList [_index].hide ();
-// The int overload excludes 5, so only right1..right4 are picked; case 5 is never reached.
-　　int rightAudio=Random.Range(1,5);
+// The int overload excludes 6, so right1..right5 are all picked.
+　　int rightAudio=Random.Range(1,6);
 		switch (rightAudio) {
 		case 1:
 			PlayCustomAudio(audioCommon_right1, false);

@@ -572,8 +572,8 @@ public class tortoise_1_all : ILMonoBehaviour
 		// Sends the picked tortoise toward the circle that this answer will fill.
 		_character.right(_circle_List[finished_index].transform.position);
 
-		// The int overload excludes 5, so this draws from 1 to 4.
-		var rightAudio = UnityEngine.Random.Range(1, 5);
+		// The int overload excludes 6, so this draws from 1 to 5.
+		var rightAudio = UnityEngine.Random.Range(1, 6);
 
 		switch (rightAudio)
 		{
@@ -608,8 +608,8 @@ public class tortoise_1_all : ILMonoBehaviour
 	private IEnumerator chooseWrong(tortoise_CharacterMode _character)
 	{
 		AudioSource.PlayClipAtPoint(tortoise_1_click_wrong, new Vector3(0, 0, -10), 1f);
-		// The int overload excludes 6, so this draws from 1 to 5.
-		var wrongAudio = UnityEngine.Random.Range(1, 6);
+		// The int overload excludes 7, so this draws from 1 to 6.
+		var wrongAudio = UnityEngine.Random.Range(1, 7);
 		switch (wrongAudio)
 		{
 			case 1:

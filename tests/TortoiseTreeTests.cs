@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 14, 15, 17 and 18: tortoise games 1 and 2, ancient-tree games 2 and 3.</summary>
+public class TortoiseTreeTests : SceneTest
+{
+    static string Last(GameObject go) { return go.GetComponent<DragonBones.UnityArmatureComponent>().animation.lastAnimationName; }
+
+    static readonly string[] SevenSounds = { "au_si", "au_shi", "au_zi", "au_zhi", "au_ri", "au_ci", "au_chi" };
+
+    static IEnumerable<string> Common()
+    {
+        return new[] { "au_game_begin" }.Concat(SevenSounds).Concat(Numbered("audioCommon_wrong", 1, 6)).Concat(Numbered("audioCommon_right", 1, 5));
+    }
+
+    static GameObject[] Players(params string[] names) { return names.Select(n => Player(n)).ToArray(); }
+
+    [Fact]
+    public void Tortoise1EndsInLoadingAfterSevenRightTortoises()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Armature("tortoise_1_carve", 0, 3);
+        for (int i = 1; i <= 7; i++)
+        {
+            Armature("tortoise_1_shell_" + i, -8 + 2 * i, 0);
+            Armature("character_" + i, -8 + 2 * i, 0, null, true);
+            Armature("tortoise_1_circle_" + i, -8 + 2 * i, 3);
+            Armature("tortoise_1_character_finished_" + i, -8 + 2 * i, 3);
+        }
+        Loader("tortoise_1_all", null, Common().Concat(new[] { "tortoise_1_bg", "tortoise_1_end", "shell_open",
+            "tortoise_1_click_right", "tortoise_1_click_wrong", "circle_show", "carve_magic" }), Players("audioPlayer", "audioPlayerBg"));
+        // The normal clip of the tortoise that carries each sound.
+        Dictionary<string, string> normal = new Dictionary<string, string> {
+            { "au_zi", "1" }, { "au_zhi", "7" }, { "au_chi", "13" }, { "au_ci", "19" }, { "au_shi", "25" }, { "au_si", "31" }, { "au_ri", "37" } };
+        System.Func<string, GameObject> tortoiseOf = sound => Enumerable.Range(1, 7).Select(i => GameObject.Find("character_" + i)).First(c => Last(c) == normal[sound]);
+        PlayRounds(SevenSounds, 7, "audioCommon_wrong", tortoiseOf, sound => tortoiseOf(sound == "au_zi" ? "au_zhi" : "au_zi"));
+        EndsInLoading(gameOver);
+    }
+}

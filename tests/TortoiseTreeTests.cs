@@ -39,4 +39,28 @@ public class TortoiseTreeTests : SceneTest
         PlayRounds(SevenSounds, 7, "audioCommon_wrong", tortoiseOf, sound => tortoiseOf(sound == "au_zi" ? "au_zhi" : "au_zi"));
         EndsInLoading(gameOver);
     }
+
+    [Fact]
+    public void Tortoise2LoadsScene3AfterTheSeventhRoad()
+    {
+        Camera();
+        for (int i = 1; i <= 7; i++) Obj("Road_" + i).AddComponent<SpriteRenderer>();
+        for (int i = 1; i <= 3; i++)
+        {
+            Armature("tortoise_2_character_" + i, -4 + 4 * (i - 1), 3, null, true);
+            iTweenPath path = Obj("maze_path_" + i).AddComponent<iTweenPath>();
+            path.pathName = "maze_path_" + i;
+            path.nodes.AddRange(new[] { new Vector3(0, -2, 0), new Vector3(-4 + 4 * (i - 1), 0, 0), new Vector3(-4 + 4 * (i - 1), 2, 0) });
+        }
+        GameObject lanbetro = Armature("tortoise_2_lanbetro", 0, -4);
+        Loader(lanbetro, "tortoise_2_all", null, Common().Concat(new[] { "tortoise_2_bg", "tortoise_2_click_right", "tortoise_2_click_wrong", "tortoise_2_walk" }),
+            Players("audioPlayer", "audioPlayerBg", "audioPlayerCircle"));
+        Dictionary<string, string> normal = new Dictionary<string, string> {
+            { "au_zi", "1" }, { "au_zhi", "5" }, { "au_si", "9" }, { "au_shi", "13" }, { "au_ci", "17" }, { "au_chi", "21" }, { "au_ri", "25" } };
+        GameObject[] characters = Enumerable.Range(1, 3).Select(i => GameObject.Find("tortoise_2_character_" + i)).ToArray();
+        PlayRounds(SevenSounds, 7, "audioCommon_wrong", sound => characters.First(c => Last(c) == normal[sound]),
+            sound => characters.First(c => Last(c) != normal[sound]));
+        AwaitScene("scene_3");
+        NoErrors();
+    }
 }

@@ -63,4 +63,22 @@ public class TortoiseTreeTests : SceneTest
         AwaitScene("scene_3");
         NoErrors();
     }
+
+    [Fact]
+    public void AncientTree2EndsInLoadingAfterEightRightBubbles()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        foreach (string name in new[] { "ancientTree_jiujiu", "heat_ball", "ancientTrees_deer", "ancientTree_energy", "ancientTree_jiujiu_blood" }) Armature(name, 0, -3);
+        for (int i = 1; i <= 4; i++) Armature("ancientTree_2_bubble_" + i, -6 + 3 * i, 2, null, true);
+        string[] sounds = { "audio_ji", "audio_qi", "audio_xi", "audio_xu", "audio_qu", "audio_ju" };
+        Loader("ancientTree_all_2", null, new[] { "lanbetroBegin" }.Concat(sounds).Concat(Numbered("audioCommon_wrong", 1, 6)).Concat(Numbered("audioCommon_right", 1, 5))
+            .Concat(new[] { "game_end", "ancientTree_2_bg", "bubble_round", "common_touch", "emerge_fly", "bubble_2", "bubble_3", "qq_blood_1", "qq_blood_11",
+                "miqiu_10", "miqiu_11", "miqiu_12", "miqiu_13", "heat_2", "deer_3" }), Players("audioPlayer", "audioPlayerBg"));
+        Dictionary<string, string> normal = new Dictionary<string, string> {
+            { "audio_ji", "45" }, { "audio_qi", "33" }, { "audio_xi", "25" }, { "audio_qu", "9" }, { "audio_xu", "5" }, { "audio_ju", "1" } };
+        GameObject[] bubbles = Enumerable.Range(1, 4).Select(i => GameObject.Find("ancientTree_2_bubble_" + i)).ToArray();
+        PlayRounds(sounds, 8, "audioCommon_wrong", sound => bubbles.First(b => Last(b) == normal[sound]), sound => bubbles.First(b => Last(b) != normal[sound]));
+        EndsInLoading(gameOver);
+    }
 }

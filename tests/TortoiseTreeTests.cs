@@ -81,4 +81,28 @@ public class TortoiseTreeTests : SceneTest
         PlayRounds(sounds, 8, "audioCommon_wrong", sound => bubbles.First(b => Last(b) == normal[sound]), sound => bubbles.First(b => Last(b) != normal[sound]));
         EndsInLoading(gameOver);
     }
+
+    [Fact]
+    public void AncientTree3EndsInLoadingAfterEightMiceHit()
+    {
+        Camera();
+        GameObject gameOver = Obj("GameOver_new_1");
+        Obj("ancientTree_mouses");
+        Obj("ancientTree_3_characters");
+        for (int i = 1; i <= 8; i++)
+        {
+            Armature("ancientTree_mouse" + i, -9 + 2 * i, 0, null, true);
+            Armature("ancientTree_3_character" + i, -9 + 2 * i, 2);
+        }
+        string[] sounds = { "audio_ji", "audio_qi", "audio_xi", "audio_ge", "audio_ke", "audio_he", "audio_hu", "audio_ku" };
+        Loader("ancientTree_all_3", null, new[] { "lanbetroBegin" }.Concat(sounds).Concat(Numbered("audioCommon_wrong", 1, 6)).Concat(Numbered("audioCommon_right", 1, 5))
+            .Concat(new[] { "ancientTree_3_bg", "appear_3", "mouse_4", "mouse_5", "mouse_6", "mouse_2", "ancientTree_3_end" }), Players("audioPlayer", "audioPlayerBg"));
+        // The idle clip of the glyph above the mouse that carries each sound.
+        Dictionary<string, string> normal = new Dictionary<string, string> {
+            { "audio_ji", "45" }, { "audio_qi", "33" }, { "audio_xi", "25" }, { "audio_ge", "29" }, { "audio_ku", "37" }, { "audio_ke", "41" }, { "audio_hu", "49" }, { "audio_he", "53" } };
+        System.Func<string, GameObject> mouseOf = sound => GameObject.Find("ancientTree_mouse" +
+            Enumerable.Range(1, 8).First(i => Last(GameObject.Find("ancientTree_3_character" + i)) == normal[sound]));
+        PlayRounds(sounds, 8, "mouse_6", mouseOf, sound => mouseOf(normal.Keys.First(k => k != sound && mouseOf(k) != null)));
+        EndsInLoading(gameOver);
+    }
 }

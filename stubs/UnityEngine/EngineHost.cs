@@ -64,13 +64,14 @@ namespace UnityEngine
             Press(); Step();
             Release(); Step();
         }
-        /// <summary>Presses on the object, drags the pointer to a world point over the time given, releases.</summary>
+        /// <summary>Presses on the object, drags the pointer to a world point over the time given,
+        /// holds it there for a few frames, releases.</summary>
         public static void Drag(GameObject go, Vector3 worldTarget, float seconds)
         {
             Vector3 from = ScreenPointOf(go), to = Camera.main.WorldToScreenPoint(worldTarget);
             PointerAt(from); Press(); Step();
             int frames = Math.Max(1, (int)(seconds / FrameTime));
-            for (int i = 1; i <= frames; i++) { PointerAt(Vector3.Lerp(from, to, i / (float)frames)); Step(); }
+            for (int i = 1; i <= frames + 3; i++) { PointerAt(Vector3.Lerp(from, to, i / (float)frames)); Step(); }
             Release(); Step();
         }
 

@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 19 to 24: the English games.</summary>
+public class EnglishTests : SceneTest
+{
+    static readonly string[] Fruits = { "Apple", "Banana", "Orange", "Peach" };
+
+    static GameObject Sprite2D(string name, float x, float y, bool circle, bool trigger = false, Transform parent = null)
+    {
+        GameObject go = Obj(name, x, y, parent);
+        go.AddComponent<SpriteRenderer>();
+        Collider2D c = circle ? (Collider2D)go.AddComponent<CircleCollider2D>() : go.AddComponent<BoxCollider2D>();
+        c.isTrigger = trigger;
+        return go;
+    }
+
+    static void Typed(GameObject go, string script, string key, string value)
+    {
+        Loader(go, script, new Dictionary<string, string> { { key, value } }, new string[0]);
+    }
+
+    [Fact]
+    public void Level1TreesLoadTheNextSceneAfterFourTrees()
+    {
+        Camera();
+        for (int i = 1; i <= 4; i++) Obj("Basket_" + i);
+        Player("AudioPlayer");
+        foreach (string fruit in Fruits)
+        {
+            GameObject tree = new GameObject("tree_" + fruit);
+            Obj("basket", 0, -3, tree.transform);
+            for (int i = 0; i < 5; i++) Sprite2D("fruit" + i, -4 + 2 * i, 1, true, false, tree.transform);
+            Typed(tree, "EnglishGameControl_1_1", "FruitType", fruit);
+            EngineHost.RegisterPrefab("Prefabs/scene2_tree_" + fruit.ToLower(), tree);
+        }
+        Obj("scene").AddComponent<English_Level1_Scene_2>();
+        EngineHost.Run(2);
+
+        int mark = Mark;
+        EngineHost.PointerAt(new Vector3(10, 10, 0));
+        EngineHost.Press(); EngineHost.Step(); EngineHost.Release(); EngineHost.Run(2);
+        Assert.DoesNotContain(Since(mark), l => l.Contains("touched_1"));
+
+        HashSet<GameObject> picked = new HashSet<GameObject>();
+        for (int tap = 0; tap < 20; tap++)
+        {
+            GameObject tree = Fruits.Select(f => GameObject.Find("tree_" + f + "(Clone)")).First(t => t != null);
+            GameObject fruit = Enumerable.Range(0, 5).Select(i => tree.transform.Find("fruit" + i).gameObject).First(f => !picked.Contains(f));
+            picked.Add(fruit);
+            EngineHost.Tap(fruit);
+            EngineHost.Run(3);
+        }
+        AwaitScene("english_level1_scene_2", 10);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Level1CartsLoadTheNextSceneAfterFourMatches()
+    {
+        Camera();
+        Player("AudioPlayer");
+        Obj("position_1", -3, -2); Obj("position_2", 3, -2); Obj("position_3", 0, -4);
+        for (int i = 0; i < 4; i++)
+        {
+            string fruit = Fruits[i];
+            Obj("tuiche_" + fruit.ToLower(), -8 + i, -8 - 2 * i);
+            Typed(Sprite2D(fruit.ToLower(), -8 + i, -7.8f - 2 * i, true, true), "EnglishGameColission_Fruit", "FruitType", fruit);
+            Sprite2D(fruit + "_1", -6 + 4 * i, 3, true, true);
+        }
+        Obj("scene").AddComponent<English_Level1_Scene_3>();
+        EngineHost.Run(4);
+        System.Func<GameObject> waiting = () => Fruits.Select(f => GameObject.Find(f.ToLower()))
+            .First(f => f != null && f.GetComponent<CircleCollider2D>().enabled && f.transform.position.y > -3);
+
+        GameObject first = waiting();
+        Vector3 start = first.transform.position;
+        string wrongTip = Fruits.First(f => f.ToLower() != first.name) + "_1";
+        int mark = Mark;
+        EngineHost.Drag(first, GameObject.Find(wrongTip).transform.position, 0.5f);
+        EngineHost.Run(1);
+        Assert.Contains("[audio] Audios/english_level1_scene2/wrong", Since(mark));
+        Assert.Equal(start, first.transform.position);
+
+        for (int match = 0; match < 4; match++)
+        {
+            GameObject fruit = waiting();
+            EngineHost.Drag(fruit, GameObject.Find(char.ToUpper(fruit.name[0]) + fruit.name.Substring(1) + "_1").transform.position, 0.5f);
+            EngineHost.Run(4);
+        }
+        AwaitScene("english_level1_scene_3", 10);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Level1BannersEndInLoadingAfterFourMatches()
+    {
+        Camera();
+        Player("AudioPlayer");
+        for (int i = 0; i < 4; i++)
+        {
+            Sprite2D(Fruits[i], -6 + 4 * i, -2, false);
+            Typed(Sprite2D("target" + i, -6 + 4 * i, 3, true, true), "EnglishGameColission_Fruit_1", "FruitType", Fruits[i]);
+        }
+        Obj("scene").AddComponent<English_Level1_Scene_4>();
+        EngineHost.Run(1);
+
+        GameObject apple = GameObject.Find("Apple");
+        Vector3 start = apple.transform.position;
+        int mark = Mark;
+        EngineHost.Drag(apple, GameObject.Find("target1").transform.position, 0.5f);
+        EngineHost.Run(1);
+        Assert.Contains("[audio] Audios/english_level1_scene3/wrong", Since(mark));
+        Assert.Equal(start, apple.transform.position);
+
+        for (int i = 0; i < 4; i++)
+        {
+            EngineHost.Drag(GameObject.Find(Fruits[i]), GameObject.Find("target" + i).transform.position, 0.5f);
+            EngineHost.Run(3);
+        }
+        AwaitScene("Loading", 10);
+        Assert.Equal("Main_Scene", CommonData.curGameName);
+        NoErrors();
+    }
+}

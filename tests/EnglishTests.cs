@@ -124,4 +124,110 @@ public class EnglishTests : SceneTest
         Assert.Equal("Main_Scene", CommonData.curGameName);
         NoErrors();
     }
+
+    static readonly string[] Animals = { "dog", "cat", "pig", "duck" };
+
+    [Fact]
+    public void Level2CannonLoadsTheNextSceneAfterFourRightAnimals()
+    {
+        Camera();
+        Player("AudioPlayer");
+        for (int i = 1; i <= 8; i++) Obj("Pos_" + i, i <= 4 ? (i % 2 == 1 ? -5 : 5) : -6 + i, i <= 4 ? (i <= 2 ? 1 : -1) : 4);
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject animal = Armature(Animals[i], -7, -3 + i);
+            animal.AddComponent<CircleCollider2D>();
+            animal.AddComponent<english_level2_animalInfo>();
+        }
+        Armature("dapao", 0, -4);
+        Armature("wang", 0, -4);
+        Obj("scene").AddComponent<english_level2_scene_2>();
+        string[] voices = Animals.Select(a => "[audio] Audios/english_level2_scene_2/" + a).ToArray();
+        string voice = Await(0, voices);
+        EngineHost.Run(2);
+
+        int mark = Mark;
+        EngineHost.Tap(GameObject.Find(Animals.First(a => !voice.EndsWith("/" + a))));
+        Assert.Equal("[audio] Audios/english_level2_scene_2/wrong", Await(mark, "[audio] Audios/english_level2_scene_2/wrong"));
+        EngineHost.Run(2);
+        for (int right = 0; right < 4; right++)
+        {
+            mark = Mark;
+            EngineHost.Tap(GameObject.Find(voice.Substring(voice.LastIndexOf('/') + 1)));
+            if (right < 3) voice = Await(mark, voices);
+            EngineHost.Run(1);
+        }
+        AwaitScene("englis_level2_scene_2", 15);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Level2CagesLoadTheNextSceneAfterFourAnimalsCaged()
+    {
+        Camera();
+        Player("AudioPlayer");
+        for (int i = 0; i < 4; i++)
+        {
+            Armature(Animals[i], -6 + 4 * i, -3).AddComponent<CircleCollider2D>();
+            GameObject cage = Obj("longzi_" + Animals[i], -6 + 4 * i, 3);
+            Obj("longzi_2", -6 + 4 * i, 3, cage.transform);
+            Obj("longzi_3", -6 + 4 * i, 3, cage.transform);
+            GameObject door = Obj("longzi_1", -6 + 4 * i, 3, cage.transform);
+            door.AddComponent<CircleCollider2D>().isTrigger = true;
+            Typed(door, "EnglishGameColission_animal_1", "AnimalType", Animals[i]);
+        }
+        Obj("scene").AddComponent<english_level2_scene_3>();
+        EngineHost.Run(1);
+        System.Func<string, Vector3> cageOf = a => GameObject.Find("longzi_" + a).transform.position;
+
+        GameObject dog = GameObject.Find("dog");
+        Vector3 start = dog.transform.position;
+        int mark = Mark;
+        EngineHost.Drag(dog, cageOf("cat"), 0.5f);
+        EngineHost.Run(1);
+        Assert.Contains("[audio] Audios/english_level2_scene_2/wrong_1", Since(mark));
+        Assert.Equal(start, dog.transform.position);
+
+        foreach (string animal in Animals)
+        {
+            EngineHost.Drag(GameObject.Find(animal), cageOf(animal), 0.5f);
+            EngineHost.Run(2);
+            Assert.False(GameObject.Find("longzi_" + animal).transform.Find("longzi_2").gameObject.activeSelf);
+        }
+        AwaitScene("englis_level2_scene_3", 10);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Level2Scene5EndsInLoadingAfterFourAnimalsPlaced()
+    {
+        Camera();
+        Player("AudioPlayer");
+        for (int i = 0; i < 4; i++)
+        {
+            Armature(Animals[i], -6 + 4 * i, -3).AddComponent<BoxCollider2D>();
+            GameObject place = Obj("place" + i, -6 + 4 * i, 3);
+            place.AddComponent<BoxCollider2D>().isTrigger = true;
+            Typed(place, "EnglishGameColission_animal_2", "AnimalType", Animals[i]);
+        }
+        Obj("scene").AddComponent<english_level2_scene_5>();
+        EngineHost.Run(1);
+
+        GameObject dog = GameObject.Find("dog");
+        Vector3 start = dog.transform.position;
+        int mark = Mark;
+        EngineHost.Drag(dog, GameObject.Find("place1").transform.position, 0.5f);
+        EngineHost.Run(1);
+        Assert.Contains("[audio] Audios/english_level2_scene_5/wrong_2", Since(mark));
+        Assert.Equal(start, dog.transform.position);
+
+        for (int i = 0; i < 4; i++)
+        {
+            EngineHost.Drag(GameObject.Find(Animals[i]), GameObject.Find("place" + i).transform.position, 0.5f);
+            EngineHost.Run(2);
+        }
+        AwaitScene("Loading", 10);
+        Assert.Equal("Main_Scene", CommonData.curGameName);
+        NoErrors();
+    }
 }

@@ -44,10 +44,6 @@ public class CameraPointControl : MonoBehaviour {
         {
             return;
         }
-        if (Points.Length < 1)
-        {
-            MethodFollowDefault();
-        }
         // Every matching zone moves the camera in turn, so overlapping zones compound their lerps
         // in child order. The counter only records whether any zone matched.
         int counter = 0;

@@ -38,7 +38,7 @@ namespace UnityEngine
             if (Echo) Console.WriteLine(line);
         }
 
-        /// <summary>Destroys every object and clears time, input, prefabs, PlayerPrefs and the output.</summary>
+        /// <summary>Destroys every object and clears time, input, prefabs, PlayerPrefs, scene handlers and the output.</summary>
         public static void Reset()
         {
             foreach (GameObject go in scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
@@ -48,6 +48,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Application.internetReachability = NetworkReachability.NotReachable;
             SceneManager.activeScene = new Scene("Main");
+            SceneManager.ClearLoaded();
             lock (Output) Output.Clear();
             Errors.Clear();
         }

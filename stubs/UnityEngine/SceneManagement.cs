@@ -32,6 +32,7 @@ namespace UnityEngine.SceneManagement
             EngineHost.QueueScene(sceneName);
             return new AsyncOperation();
         }
+        internal static void ClearLoaded() { sceneLoaded = null; }
         internal static void RaiseLoaded() { if (sceneLoaded != null) sceneLoaded(activeScene, LoadSceneMode.Single); }
     }
 }

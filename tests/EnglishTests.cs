@@ -25,7 +25,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level1TreesLoadTheNextSceneAfterFourTrees()
     {
-        Camera();
+        MainCamera();
         for (int i = 1; i <= 4; i++) Obj("Basket_" + i);
         Player("AudioPlayer");
         foreach (string fruit in Fruits)
@@ -60,7 +60,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level1CartsLoadTheNextSceneAfterFourMatches()
     {
-        Camera();
+        MainCamera();
         Player("AudioPlayer");
         Obj("position_1", -3, -2); Obj("position_2", 3, -2); Obj("position_3", 0, -4);
         for (int i = 0; i < 4; i++)
@@ -97,7 +97,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level1BannersEndInLoadingAfterFourMatches()
     {
-        Camera();
+        MainCamera();
         Player("AudioPlayer");
         for (int i = 0; i < 4; i++)
         {
@@ -130,7 +130,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level2CannonLoadsTheNextSceneAfterFourRightAnimals()
     {
-        Camera();
+        MainCamera();
         Player("AudioPlayer");
         for (int i = 1; i <= 8; i++) Obj("Pos_" + i, i <= 4 ? (i % 2 == 1 ? -5 : 5) : -6 + i, i <= 4 ? (i <= 2 ? 1 : -1) : 4);
         for (int i = 0; i < 4; i++)
@@ -164,7 +164,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level2CagesLoadTheNextSceneAfterFourAnimalsCaged()
     {
-        Camera();
+        MainCamera();
         Player("AudioPlayer");
         for (int i = 0; i < 4; i++)
         {
@@ -201,7 +201,7 @@ public class EnglishTests : SceneTest
     [Fact]
     public void Level2Scene5EndsInLoadingAfterFourAnimalsPlaced()
     {
-        Camera();
+        MainCamera();
         Player("AudioPlayer");
         for (int i = 0; i < 4; i++)
         {

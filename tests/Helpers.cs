@@ -18,7 +18,7 @@ public abstract class SceneTest
         UnityEngine.Random.InitState(7);
     }
 
-    protected static GameObject Camera()
+    protected static GameObject MainCamera()
     {
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";

@@ -44,7 +44,7 @@ public class ListeningTests : SceneTest
     [Fact]
     public void GameFireEndsInLoadingAfterSevenRightTaps()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Characters(17, Enumerable.Range(1, 7));
         Loader("GameFire", Values,
@@ -57,7 +57,7 @@ public class ListeningTests : SceneTest
     [Fact]
     public void GameManager1LoadsScene2AfterEightRightTaps()
     {
-        Camera();
+        MainCamera();
         Characters(16, Enumerable.Range(9, 8));
         Armature("lanbetro", 0, 4);
         Loader("GameManager1", Values, Praise().Concat(new[] { "character1", "character2", "character3", "yhc3", "yhc2", "yhcfly", "LanbetroSay_11", "LanbetroSay_12" }),
@@ -70,7 +70,7 @@ public class ListeningTests : SceneTest
     [Fact]
     public void GameManager2LoadsScene3AfterEightRightTaps()
     {
-        Camera();
+        MainCamera();
         GameObject root = Characters(24, Enumerable.Range(9, 8));
         for (int i = 17; i <= 24; i++) root.transform.Find("character" + i).gameObject.AddComponent<SpriteRenderer>();
         Armature("lanbetro", 0, 4);
@@ -84,7 +84,7 @@ public class ListeningTests : SceneTest
     [Fact]
     public void GameManager3EndsInLoadingAfterEightRightTaps()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Characters(16, Enumerable.Range(9, 8));
         Armature("lanbetro", 0, 4);
@@ -97,7 +97,7 @@ public class ListeningTests : SceneTest
     [Fact]
     public void GameTreeEndsInLoadingAfterSevenRightTaps()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Characters(9, Enumerable.Range(1, 7));
         Loader("GameTree", Values,

@@ -51,7 +51,7 @@ public class MapTests : SceneTest
 
     static GameObject Map()
     {
-        Camera();
+        MainCamera();
         GameObject bee = Obj("Player", -4, -2);
         bee.tag = "Player";
         Player("AudioPlayer");
@@ -66,7 +66,7 @@ public class MapTests : SceneTest
 
     static void PressAndRelease(Vector3 world)
     {
-        EngineHost.PointerAt(UnityEngine.Camera.main.WorldToScreenPoint(world));
+        EngineHost.PointerAt(Camera.main.WorldToScreenPoint(world));
         EngineHost.Press(); EngineHost.Step();
         EngineHost.Release(); EngineHost.Step();
     }
@@ -104,7 +104,7 @@ public class MapTests : SceneTest
     [Fact]
     public void CameraFollowsThePlayerThroughItsZonesAndFloorsLeapfrog()
     {
-        GameObject camera = Camera();
+        GameObject camera = MainCamera();
         camera.AddComponent<PixelPerfectCamera>();
         Assert.Equal(3.2f, camera.GetComponent<Camera>().orthographicSize, 3);
         GameObject player = Obj("Player", 6, 0);
@@ -135,7 +135,7 @@ public class MapTests : SceneTest
     [Fact]
     public void FloorsLeapfrogTheCameraAndOpenTheirDoor()
     {
-        GameObject camera = Camera();
+        GameObject camera = MainCamera();
         GameObject floor = Obj("Floor2", 0, 0);
         floor.AddComponent<Animator>();
         FloorControl control = floor.AddComponent<FloorControl>();
@@ -159,7 +159,7 @@ public class MapTests : SceneTest
     [Fact]
     public void VisibilityIsBroadcastWhenAnObjectComesIntoAndLeavesTheView()
     {
-        Camera();
+        MainCamera();
         System.Collections.Generic.List<bool> heard = new System.Collections.Generic.List<bool>();
         Callback<bool> listener = heard.Add;
         Messenger<bool>.AddListener("IsVisible2", listener);
@@ -176,14 +176,14 @@ public class MapTests : SceneTest
     [Fact]
     public void ReturnButtonsGoBackThroughLoading()
     {
-        Camera();
+        MainCamera();
         Obj("return").AddComponent<CommonReturn>();
         EngineHost.Step();
         PressAndReleaseAtGui(35, 35);
         Assert.Equal("Loading", Scene);
         Assert.Equal("Main_Scene", CommonData.curGameName);
 
-        Camera();
+        MainCamera();
         Obj("return").AddComponent<WuKongReturn>();
         EngineHost.Step();
         int mark = Mark;

@@ -18,7 +18,7 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void WaterGameEndsInLoadingAfterSevenRightDrops()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("BigWater", 0, -3);
         GameObject drops = Obj("SmallWaters");
@@ -45,7 +45,7 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void MoguGameEndsInLoadingAfterEightRightMushrooms()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("lanbetro", -7, -3);
         GameObject mogus = Obj("moguAni");
@@ -73,7 +73,7 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void WolfGameEndsInLoadingAfterSevenRightWolves()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("StoneHuman", 0, -3);
         Armature("WolfEffect", 0, 0);
@@ -99,7 +99,7 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void DeerGameEndsInLoadingAfterEightRightBubbles()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("jingling", -6, -3);
         Armature("xiaolu", 6, -3);
@@ -124,7 +124,7 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void AppleGameEndsInLoadingAfterEightRightApples()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("lanbetro", -7, -3);
         GameObject tree = Obj("Apples");

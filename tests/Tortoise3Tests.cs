@@ -21,7 +21,7 @@ public class Tortoise3Tests : SceneTest
     public void PlaysThroughTheLoaderToTheLoadingScene()
     {
         Tortoise3Scene.Build();
-        Camera();
+        MainCamera();
         GameObject gameOver = GameObject.Find("GameOver_new_1");
         string sound = Await(0, Sounds).Substring(8);
         Assert.False(gameOver.activeSelf);

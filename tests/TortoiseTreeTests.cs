@@ -20,7 +20,7 @@ public class TortoiseTreeTests : SceneTest
     [Fact]
     public void Tortoise1EndsInLoadingAfterSevenRightTortoises()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("tortoise_1_carve", 0, 3);
         for (int i = 1; i <= 7; i++)
@@ -43,7 +43,7 @@ public class TortoiseTreeTests : SceneTest
     [Fact]
     public void Tortoise2LoadsScene3AfterTheSeventhRoad()
     {
-        Camera();
+        MainCamera();
         for (int i = 1; i <= 7; i++) Obj("Road_" + i).AddComponent<SpriteRenderer>();
         for (int i = 1; i <= 3; i++)
         {
@@ -67,7 +67,7 @@ public class TortoiseTreeTests : SceneTest
     [Fact]
     public void AncientTree2EndsInLoadingAfterEightRightBubbles()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         foreach (string name in new[] { "ancientTree_jiujiu", "heat_ball", "ancientTrees_deer", "ancientTree_energy", "ancientTree_jiujiu_blood" }) Armature(name, 0, -3);
         for (int i = 1; i <= 4; i++) Armature("ancientTree_2_bubble_" + i, -6 + 3 * i, 2, null, true);
@@ -85,7 +85,7 @@ public class TortoiseTreeTests : SceneTest
     [Fact]
     public void AncientTree3EndsInLoadingAfterEightMiceHit()
     {
-        Camera();
+        MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Obj("ancientTree_mouses");
         Obj("ancientTree_3_characters");

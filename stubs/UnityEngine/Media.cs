@@ -124,7 +124,12 @@ namespace UnityEngine
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        /// <summary>Untyped: the registered prefab, else a blank clip for a path in an audio folder, else a blank texture.</summary>
+        public static Object Load(string path)
+        {
+            if (EngineHost.Prefab(path) != null) return EngineHost.Prefab(path);
+            return Load(path, path.IndexOf("audio", StringComparison.OrdinalIgnoreCase) >= 0 ? typeof(AudioClip) : typeof(Texture2D));
+        }
         public static Object Load(string path, Type type)
         {
             if (type == typeof(AudioClip)) return AudioClip.Create(path, 44100, 1, 44100, false);

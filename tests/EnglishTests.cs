@@ -17,6 +17,17 @@ public class EnglishTests : SceneTest
         return go;
     }
 
+    /// <summary>Drags the item onto a target that is not its own: the wrong sound, and it goes back.</summary>
+    static void WrongDropGoesBack(GameObject item, Vector3 target, string sound)
+    {
+        Vector3 start = item.transform.position;
+        int mark = Mark;
+        EngineHost.Drag(item, target, 0.5f);
+        EngineHost.Run(1);
+        Assert.Contains("[audio] " + sound, Since(mark));
+        Assert.Equal(start, item.transform.position);
+    }
+
     static void Typed(GameObject go, string script, string key, string value)
     {
         Loader(go, script, new Dictionary<string, string> { { key, value } }, new string[0]);
@@ -76,13 +87,8 @@ public class EnglishTests : SceneTest
             .First(f => f != null && f.GetComponent<CircleCollider2D>().enabled && f.transform.position.y > -3);
 
         GameObject first = waiting();
-        Vector3 start = first.transform.position;
         string wrongTip = Fruits.First(f => f.ToLower() != first.name) + "_1";
-        int mark = Mark;
-        EngineHost.Drag(first, GameObject.Find(wrongTip).transform.position, 0.5f);
-        EngineHost.Run(1);
-        Assert.Contains("[audio] Audios/english_level1_scene2/wrong", Since(mark));
-        Assert.Equal(start, first.transform.position);
+        WrongDropGoesBack(first, GameObject.Find(wrongTip).transform.position, "Audios/english_level1_scene2/wrong");
 
         for (int match = 0; match < 4; match++)
         {
@@ -107,13 +113,7 @@ public class EnglishTests : SceneTest
         Obj("scene").AddComponent<English_Level1_Scene_4>();
         EngineHost.Run(1);
 
-        GameObject apple = GameObject.Find("Apple");
-        Vector3 start = apple.transform.position;
-        int mark = Mark;
-        EngineHost.Drag(apple, GameObject.Find("target1").transform.position, 0.5f);
-        EngineHost.Run(1);
-        Assert.Contains("[audio] Audios/english_level1_scene3/wrong", Since(mark));
-        Assert.Equal(start, apple.transform.position);
+        WrongDropGoesBack(GameObject.Find("Apple"), GameObject.Find("target1").transform.position, "Audios/english_level1_scene3/wrong");
 
         for (int i = 0; i < 4; i++)
         {
@@ -180,13 +180,7 @@ public class EnglishTests : SceneTest
         EngineHost.Run(1);
         System.Func<string, Vector3> cageOf = a => GameObject.Find("longzi_" + a).transform.position;
 
-        GameObject dog = GameObject.Find("dog");
-        Vector3 start = dog.transform.position;
-        int mark = Mark;
-        EngineHost.Drag(dog, cageOf("cat"), 0.5f);
-        EngineHost.Run(1);
-        Assert.Contains("[audio] Audios/english_level2_scene_2/wrong_1", Since(mark));
-        Assert.Equal(start, dog.transform.position);
+        WrongDropGoesBack(GameObject.Find("dog"), cageOf("cat"), "Audios/english_level2_scene_2/wrong_1");
 
         foreach (string animal in Animals)
         {
@@ -213,13 +207,7 @@ public class EnglishTests : SceneTest
         Obj("scene").AddComponent<english_level2_scene_5>();
         EngineHost.Run(1);
 
-        GameObject dog = GameObject.Find("dog");
-        Vector3 start = dog.transform.position;
-        int mark = Mark;
-        EngineHost.Drag(dog, GameObject.Find("place1").transform.position, 0.5f);
-        EngineHost.Run(1);
-        Assert.Contains("[audio] Audios/english_level2_scene_5/wrong_2", Since(mark));
-        Assert.Equal(start, dog.transform.position);
+        WrongDropGoesBack(GameObject.Find("dog"), GameObject.Find("place1").transform.position, "Audios/english_level2_scene_5/wrong_2");
 
         for (int i = 0; i < 4; i++)
         {

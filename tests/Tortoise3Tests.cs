@@ -21,7 +21,6 @@ public class Tortoise3Tests : SceneTest
     public void PlaysThroughTheLoaderToTheLoadingScene()
     {
         Tortoise3Scene.Build();
-        MainCamera();
         GameObject gameOver = GameObject.Find("GameOver_new_1");
         string sound = Await(0, Sounds).Substring(8);
         Assert.False(gameOver.activeSelf);

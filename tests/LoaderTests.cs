@@ -43,3 +43,16 @@ public class LoaderTests : SceneTest
         Assert.Contains(EngineHost.Errors, e => e.Contains("KeyNotFoundException") && e.Contains("missing"));
     }
 }
+
+public class LoaderFailureTests : SceneTest
+{
+    [Fact]
+    public void DuplicateParameterNamesStopTheLoadForGood()
+    {
+        LanbetroMonoBehaviour loader = Loader("ProbeGame, Tests", null, new[] { "clip", "clip" });
+        EngineHost.Run(0.5f);
+        Assert.Null(loader.GetComponent<ProbeGame>());
+        Assert.Single(EngineHost.Errors);
+        Assert.Contains("ArgumentException", EngineHost.Errors[0]);
+    }
+}

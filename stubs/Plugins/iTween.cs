@@ -131,10 +131,8 @@ public class iTween : MonoBehaviour
                 {
                     // FadeFrom: jump to the given alpha, then return to the colours the object had.
                     colorsFrom = current.Select(c => new Color(c.r, c.g, c.b, colorTo.a)).ToArray();
-                    Color[] back = current;
                     SetColors(colorsFrom);
-                    colorsFrom = colorsFrom.ToArray();
-                    colorTo = back.Length > 0 ? back[0] : Color.white;
+                    colorTo = first;
                 }
                 else colorsFrom = current;
                 break;

@@ -138,25 +138,14 @@ namespace UnityEngine
 
         internal static void StepTriggers()
         {
-            List<Collider> all = Colliders().ToList();
-            var now = new HashSet<Tuple<Collider, Collider>>();
-            for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
-                {
-                    Collider a = all[i], b = all[j];
-                    Vector3 amin, amax, bmin, bmax;
-                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
-                    if (!a.Bounds(out amin, out amax) || !b.Bounds(out bmin, out bmax)) continue;
-                    if (amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z)
-                        now.Add(Tuple.Create(a, b));
-                }
-            foreach (var p in now)
-                if (!touching.Contains(p))
-                {
-                    Physics2D.Send(p.Item1, "OnTriggerEnter", p.Item2);
-                    Physics2D.Send(p.Item2, "OnTriggerEnter", p.Item1);
-                }
-            touching = now;
+            touching = Physics2D.SendTriggers(Colliders().ToList(), touching, c => c.isTrigger, Overlap, "OnTriggerEnter", null, null);
+        }
+
+        static bool Overlap(Collider a, Collider b)
+        {
+            Vector3 amin, amax, bmin, bmax;
+            if (!a.Bounds(out amin, out amax) || !b.Bounds(out bmin, out bmax)) return false;
+            return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z;
         }
     }
 
@@ -230,25 +219,34 @@ namespace UnityEngine
 
         internal static void StepTriggers()
         {
-            List<Collider2D> all = Colliders().ToList();
-            var now = new HashSet<Tuple<Collider2D, Collider2D>>();
+            touching = SendTriggers(Colliders().ToList(), touching, c => c.isTrigger, Overlap, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D");
+        }
+
+        /// <summary>Finds the overlapping pairs, one of them a trigger, and sends each side the enter,
+        /// stay or exit message (none where the name is null); returns the pairs now touching.</summary>
+        internal static HashSet<Tuple<T, T>> SendTriggers<T>(List<T> all, HashSet<Tuple<T, T>> touching, Func<T, bool> isTrigger,
+            Func<T, T, bool> overlap, string enter, string stay, string exit) where T : Component
+        {
+            var now = new HashSet<Tuple<T, T>>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
-                    if (all[i].gameObject != all[j].gameObject && (all[i].isTrigger || all[j].isTrigger) && Overlap(all[i], all[j]))
+                    if (all[i].gameObject != all[j].gameObject && (isTrigger(all[i]) || isTrigger(all[j])) && overlap(all[i], all[j]))
                         now.Add(Tuple.Create(all[i], all[j]));
             foreach (var p in now)
             {
-                string message = touching.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                string message = touching.Contains(p) ? stay : enter;
+                if (message == null) continue;
                 Send(p.Item1, message, p.Item2);
                 Send(p.Item2, message, p.Item1);
             }
-            foreach (var p in touching)
-                if (!now.Contains(p))
-                {
-                    Send(p.Item1, "OnTriggerExit2D", p.Item2);
-                    Send(p.Item2, "OnTriggerExit2D", p.Item1);
-                }
-            touching = now;
+            if (exit != null)
+                foreach (var p in touching)
+                    if (!now.Contains(p))
+                    {
+                        Send(p.Item1, exit, p.Item2);
+                        Send(p.Item2, exit, p.Item1);
+                    }
+            return now;
         }
 
         internal static void Send(Component to, string message, Component other)

@@ -121,8 +121,8 @@ public class AdSetting : MonoBehaviour
 
                     string AdType = data["data"]["ad_type"].ToString();
 
-                    // Marker strings in the Wi-Fi list override the ad type. Because these run
-                    // after caching, the overridden WuKong list is never written to PlayerPrefs.
+                    // Marker strings in the Wi-Fi list override the ad type and the WuKong list;
+                    // each override is cached as well.
                     if (_location.Contains("关闭腾讯广告V9"))
                     {
                         PlayerPrefs.SetString("ShowAdType", "0");
@@ -131,6 +131,7 @@ public class AdSetting : MonoBehaviour
                     if (_location.Contains("关闭悟空V9"))
                     {
                         _wukongStop = "中国";
+                        PlayerPrefs.SetString("StopWuKongLocation", _wukongStop);
                     }
                     if (_location.Contains("审查V9"))
                     {

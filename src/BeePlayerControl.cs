@@ -44,9 +44,9 @@ public class BeePlayerControl : MonoBehaviour
 	private void IsVisible2(bool _value)
 	{
 		isVisible2 = _value;
-		// isStopCameraFollow mirrors the flag, and the opposite is broadcast. Example: true stops
-		// follow and sends false.
-		isStopCameraFollow = isVisible2;
+		// isStopCameraFollow and the broadcast take the opposite of the flag. Example: false stops
+		// follow and sends true.
+		isStopCameraFollow = !isVisible2;
 		MainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 		Messenger<bool>.Broadcast("StopFllowCamera",!isVisible2);
 	}

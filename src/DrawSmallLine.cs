@@ -47,15 +47,14 @@ public class DrawSmallLine : MonoBehaviour
     /// </summary>
     private IEnumerator DrawLine()
     {
-        for (int i = 0; i < m_DrawPath.Count; ++i)
+        for (int i = 0; i < m_DrawPath.Count; )
         {
 
 
-            for (int j = 0; j < m_DrawSpeed; ++j)
+            for (int j = 0; j < m_DrawSpeed && i < m_DrawPath.Count; ++j, ++i)
             {
                 m_SLineR.positionCount++;
-                m_SLineR.SetPosition(i + j, m_DrawPath[i + j]);
-                i = i + j;
+                m_SLineR.SetPosition(i, m_DrawPath[i]);
             }
             yield return 0;
         }

@@ -40,6 +40,8 @@ public class EnglishGameControl_1_1 : ILMonoBehaviour
     IEnumerator MoveToBasket(GameObject _obj)
     {
         _obj.GetComponent<SpriteRenderer>().sortingOrder = 3;
+        // A fruit in the basket can no longer be picked.
+        _obj.GetComponent<Collider2D>().enabled = false;
         // Set before the first yield. StartCoroutine runs up to that point at once, so taps in the
         // next frame are already blocked.
         IsWorking = true;
@@ -177,7 +179,7 @@ public class EnglishGameControl_1_1 : ILMonoBehaviour
         if (IsTouched&&!IsWorking)
         {
             IsTouched = false;
-            // Every overlapping collider whose name contains "fruit" gets its own flight.
+            // Only the first overlapping collider whose name contains "fruit" flies.
             Collider2D[] colliders=Physics2D.OverlapPointAll(Camera.main.ScreenToWorldPoint(Input.mousePosition));
             if (colliders.Length > 0)
             {
@@ -186,6 +188,7 @@ public class EnglishGameControl_1_1 : ILMonoBehaviour
                     if (item.gameObject.name.Contains("fruit"))
                     {
                         StartCoroutine(MoveToBasket(item.gameObject));
+                        break;
                     }
                 }
             }

@@ -114,6 +114,7 @@ public class English_Level1_Scene_4 : MonoBehaviour {
             }
             if (Input.GetMouseButtonUp(0))
             {
+                isTouched = false;
                 if (_objectMove != null)
                 {
                     _objectMove.GetComponent<SpriteRenderer>().sortingOrder = 0;

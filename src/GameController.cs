@@ -110,8 +110,8 @@ public class GameController : MonoBehaviour
     private IEnumerator ShowTips()
     {
         m_Player.Hide();
-        // The first stroke has no earlier pickups to hide.
-        if (m_CurrentWriteTimes != 0)
+        // The first stroke, or a level without pickups, has no earlier pickups to hide.
+        if (m_CurrentWriteTimes != 0 && m_PickupThingsController != null)
         {
             m_PickupThingsController.Hide();
         }

@@ -333,7 +333,7 @@ public class GameManager1 : ILMonoBehaviour {
                             Vector3 startPos = goes[8].transform.localPosition;
                             Vector3 endPos = new Vector3(-2.3f, -2.3f, 0);
                             // The local position is set to the end point before MoveCharacter
-                            // runs. MoveCharacter moves transform.position from startPos to endPos
+                            // runs. MoveCharacter moves transform.localPosition from startPos to endPos
                             // over delayTime and then hides the object.
                             goes[8].transform.localPosition = endPos;
                             StartCoroutine(MoveCharacter(go, startPos, endPos, delayTime));
@@ -544,7 +544,7 @@ public class GameManager1 : ILMonoBehaviour {
         float dur = 0;
         while (dur <= time) {
             dur += Time.deltaTime;
-            obj.transform.position = Vector3.Lerp(startPos, endPos, dur / time);
+            obj.transform.localPosition = Vector3.Lerp(startPos, endPos, dur / time);
             yield return null;
         }
         // The object is hidden once the move is done, so a character that has flown off can no

@@ -585,7 +585,7 @@ public class GameManager2 : ILMonoBehaviour {
 		while (dur <= time) 
 		{
 			dur += Time.deltaTime;
-			obj.transform.position = Vector3.Lerp (startPos, endPos, dur/time);
+			obj.transform.localPosition = Vector3.Lerp (startPos, endPos, dur/time);
 			yield return null;
 		}
 	}

@@ -518,7 +518,7 @@ public class GameTree : ILMonoBehaviour
 
                 // The arguments are evaluated left to right. The start position is read before the
                 // assignment inside the call moves goes[8] to (0, -1.5, 0), and that same vector
-                // is used as the end. MoveCharacter then drives the world position between the two
+                // is used as the end. MoveCharacter then drives the local position between the two
                 // values.
                 StartCoroutine(MoveCharacter(goes[8], goes[8].transform.localPosition, goes[8].transform.localPosition = new Vector3(0f, -1.5f , 0f), delayTime));
 
@@ -645,7 +645,7 @@ public class GameTree : ILMonoBehaviour
         c9Control = 1;
     }
     /// <summary>
-    /// Interpolates the world position from startPos to endPos over time seconds. On the last frame
+    /// Interpolates the local position from startPos to endPos over time seconds. On the last frame
     /// dur/time can exceed 1, and Lerp clamps it, so the object ends exactly at endPos. For
     /// example, with time 0.5 at 60 fps, this takes about 31 frames.
     /// </summary>
@@ -656,7 +656,7 @@ public class GameTree : ILMonoBehaviour
         {
             dur += Time.deltaTime;
 
-            obj.transform.position = Vector3.Lerp(startPos, endPos, dur / time);
+            obj.transform.localPosition = Vector3.Lerp(startPos, endPos, dur / time);
             yield return null;
         }    
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Beebyte.Obfuscator;
 using DG.Tweening;
@@ -81,7 +82,7 @@ public class ILMonoBehaviour:MonoBehaviour
     protected float GetFloatParam(string key,float defaultValue=0)
     {
         float value;
-        if (dicValueParam != null && key != string.Empty&& float.TryParse(dicValueParam[key],out value))
+        if (dicValueParam != null && key != string.Empty&& float.TryParse(dicValueParam[key], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             return value;
 
         LogParamErr(key, "float");

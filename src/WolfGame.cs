@@ -290,7 +290,8 @@ public class WolfGame : ILMonoBehaviour
     {
         // Speed is 6 units per second. m_delta is shared with MoveWolfEffect; the two never run
         // together, because touch stays disabled until a round ends.
-        m_stoneHuman.transform.Translate(m_delta * Time.deltaTime * 6);
+        // A step never passes the target, so a long frame cannot carry the figure beyond it.
+        m_stoneHuman.transform.Translate(m_delta * Mathf.Min(Time.deltaTime * 6, Vector3.Distance(m_stoneHuman.transform.position, m_stoneHumanOrderPos)));
 
         // The 0.1 tolerance stops the figure once a frame's step brings it close, rather than
         // requiring an exact landing.
@@ -349,7 +350,7 @@ public class WolfGame : ILMonoBehaviour
     {
         // The effect moves at 7 units per second. It stops when within 0.5 units of the figure,
         // then the figure plays "1", whose completion retries the word.
-        m_wolfEffect.transform.Translate(m_delta * Time.deltaTime * 7);
+        m_wolfEffect.transform.Translate(m_delta * Mathf.Min(Time.deltaTime * 7, Vector3.Distance(m_stoneHuman.transform.position, m_wolfEffect.transform.position)));
 
         if (Vector3.Distance(m_stoneHuman.transform.position, m_wolfEffect.transform.position) <= 0.5f)
         {

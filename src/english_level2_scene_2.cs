@@ -405,7 +405,7 @@ public class english_level2_scene_2 : MonoBehaviour
             target.animation.Play("12");
         }
         float _angle = angle_360(dapao.gameObject.transform.position, _obj.transform.position);
-        iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", _angle, "eastType", iTween.EaseType.linear, "time", 0.5f));
+        iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", _angle, "easeType", iTween.EaseType.linear, "time", 0.5f));
 
         animalPos = _obj.transform.position;
         // Waits longer than the 0.5 s turn, so the cannon fires only once it is aimed.
@@ -447,7 +447,7 @@ public class english_level2_scene_2 : MonoBehaviour
                 wang.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
                 target.animation.Play("4");
             }
-            iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "eastType", iTween.EaseType.linear, "time", 0.1f));
+            iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "easeType", iTween.EaseType.linear, "time", 0.1f));
 
             yield return new WaitForSeconds(0.1f);
             // Returns the projectile to its start after it has been shrunk out of sight.
@@ -528,7 +528,7 @@ public class english_level2_scene_2 : MonoBehaviour
                 wang.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
                 target.animation.Play("8");
             }
-            iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "eastType", iTween.EaseType.linear, "time", 0.1f));
+            iTween.RotateTo(dapao.gameObject, iTween.Hash("x", 0, "y", 0, "z", 0, "easeType", iTween.EaseType.linear, "time", 0.1f));
             yield return new WaitForSeconds(0.1f);
             wang.transform.position = WangPos; //狗头返回
             // Raised so prompt replays from OnTriggerEnter2D stay silent while the error sound

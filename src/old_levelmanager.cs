@@ -16,6 +16,8 @@ public class PixelPerfectCamera : MonoBehaviour
         {
             // Example, first Awake at height 1280: scale is 1280/640 = 2, pixelToUnit becomes 200,
             // and the half-height 640/200 gives a size of 3.2 units.
+            // The previous Awake's scale is taken out first, so it does not compound.
+            pixelToUnit /= scale;
             scale = Screen.height / nativeResolution.y;
             pixelToUnit *= scale;
             // Screen.height / 2 is integer division, so an odd height drops the half pixel.

@@ -43,7 +43,8 @@ public class EnglishTests : SceneTest
         {
             GameObject tree = new GameObject("tree_" + fruit);
             Obj("basket", 0, -3, tree.transform);
-            for (int i = 0; i < 5; i++) Sprite2D("fruit" + i, -4 + 2 * i, 1, true, false, tree.transform);
+            // fruit0 and fruit1 overlap: one tap flies one of them.
+            for (int i = 0; i < 5; i++) Sprite2D("fruit" + i, -4 + 2 * System.Math.Max(i, 1), 1, true, false, tree.transform);
             Typed(tree, "EnglishGameControl_1_1", "FruitType", fruit);
             EngineHost.RegisterPrefab("Prefabs/scene2_tree_" + fruit.ToLower(), tree);
         }
@@ -55,14 +56,19 @@ public class EnglishTests : SceneTest
         EngineHost.Press(); EngineHost.Step(); EngineHost.Release(); EngineHost.Run(2);
         Assert.DoesNotContain(Since(mark), l => l.Contains("touched_1"));
 
-        HashSet<GameObject> picked = new HashSet<GameObject>();
         for (int tap = 0; tap < 20; tap++)
         {
             GameObject tree = Fruits.Select(f => GameObject.Find("tree_" + f + "(Clone)")).First(t => t != null);
-            GameObject fruit = Enumerable.Range(0, 5).Select(i => tree.transform.Find("fruit" + i).gameObject).First(f => !picked.Contains(f));
-            picked.Add(fruit);
+            Vector3 basket = tree.transform.Find("basket").position;
+            GameObject fruit = Enumerable.Range(0, 5).Select(i => tree.transform.Find("fruit" + i).gameObject).First(f => f.transform.position != basket);
+            mark = Mark;
             EngineHost.Tap(fruit);
             EngineHost.Run(3);
+            Assert.Single(Since(mark), l => l.Contains("touched_1"));
+            if (tap > 0) continue;
+            EngineHost.Tap(tree.transform.Find("basket").gameObject);
+            EngineHost.Run(3);
+            Assert.Single(Since(mark), l => l.Contains("touched_1"));
         }
         AwaitScene("english_level1_scene_2", 10);
         NoErrors();
@@ -112,6 +118,14 @@ public class EnglishTests : SceneTest
         }
         Obj("scene").AddComponent<English_Level1_Scene_4>();
         EngineHost.Run(1);
+
+        GameObject apple = GameObject.Find("Apple");
+        Vector3 rest = apple.transform.position;
+        EngineHost.PointerAt(new Vector3(10, 10, 0));
+        EngineHost.Press(); EngineHost.Step(); EngineHost.Release(); EngineHost.Step();
+        EngineHost.PointerAt(EngineHost.ScreenPointOf(apple)); EngineHost.Step();
+        EngineHost.PointerAt(new Vector3(10, 10, 0)); EngineHost.Step();
+        Assert.Equal(rest, apple.transform.position);
 
         WrongDropGoesBack(GameObject.Find("Apple"), GameObject.Find("target1").transform.position, "Audios/english_level1_scene3/wrong");
 

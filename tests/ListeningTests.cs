@@ -14,13 +14,15 @@ public class ListeningTests : SceneTest
         return initials.Select(i => { GameObject go = Player("Audio_" + i); go.GetComponent<AudioSource>().clip = Clip("sound_" + i); return go; }).ToArray();
     }
 
-    /// <summary>"character" with children character1..count, armatures, colliders on the tappable ones.</summary>
-    static GameObject Characters(int count, IEnumerable<int> tappable)
+    /// <summary>"character" with children character1..count, armatures, colliders on the tappable ones;
+    /// the root is off the origin, so that the games' moves must keep to local positions.</summary>
+    static Transform Characters(int count, IEnumerable<int> tappable)
     {
         GameObject root = Obj("character");
         for (int i = 1; i <= count; i++)
             Armature("character" + i, -8 + i % 9 * 2, i > 8 ? -2 : 2, root.transform, tappable.Contains(i));
-        return root;
+        root.transform.position = new Vector3(0.5f, 0.5f, 0);
+        return root.transform;
     }
 
     static void Play(Dictionary<string, string[]> answers, int rounds, string mistake)
@@ -58,12 +60,13 @@ public class ListeningTests : SceneTest
     public void GameManager1LoadsScene2AfterEightRightTaps()
     {
         MainCamera();
-        Characters(16, Enumerable.Range(9, 8));
+        Transform[] flown = Numbered("character", 9, 16).Select(Characters(16, Enumerable.Range(9, 8)).Find).ToArray();
         Armature("lanbetro", 0, 4);
         Loader("GameManager1", Values, Praise().Concat(new[] { "character1", "character2", "character3", "yhc3", "yhc2", "yhcfly", "LanbetroSay_11", "LanbetroSay_12" }),
             Sources("b", "f", "m", "p"));
         Play(Bpmf, 8, "mistake");
         AwaitScene("scene_2");
+        Assert.All(flown, c => Assert.Equal(new Vector3(-2.3f, -2.3f, 0), c.localPosition));
         NoErrors();
     }
 
@@ -71,13 +74,15 @@ public class ListeningTests : SceneTest
     public void GameManager2LoadsScene3AfterEightRightTaps()
     {
         MainCamera();
-        GameObject root = Characters(24, Enumerable.Range(9, 8));
-        for (int i = 17; i <= 24; i++) root.transform.Find("character" + i).gameObject.AddComponent<SpriteRenderer>();
+        Transform root = Characters(24, Enumerable.Range(9, 8));
+        Transform[] pieces = Numbered("character", 17, 24).Select(root.Find).ToArray();
+        foreach (Transform piece in pieces) piece.gameObject.AddComponent<SpriteRenderer>();
         Armature("lanbetro", 0, 4);
         Loader("GameManager2", Values, Praise().Concat(new[] { "character1", "character3", "bf2", "bf5", "wshd", "LanbetroSay_21", "LanbetroSay_22" }),
             Sources("b", "f", "m", "p"));
         Play(Bpmf, 8, "mistake");
         AwaitScene("scene_3");
+        Assert.All(pieces, c => Assert.Equal(-1.5f, c.localPosition.y, 4));
         NoErrors();
     }
 
@@ -99,11 +104,12 @@ public class ListeningTests : SceneTest
     {
         MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
-        Characters(9, Enumerable.Range(1, 7));
+        Transform mover = Characters(9, Enumerable.Range(1, 7)).Find("character9");
         Loader("GameTree", Values,
             new[] { "charactercx", "characterdd2", "characterdc2", "LanbetroSay", "LanbetroSay_21", "LanbetroSay_22" }.Concat(Praise()),
             Sources("c", "ch", "r", "s", "sh", "zh", "z"));
         Play(SevenInitials, 7, "mistake");
         EndsInLoading(gameOver);
+        Assert.Equal(new Vector3(0, -1.5f, 0), mover.localPosition);
     }
 }

@@ -29,6 +29,9 @@ public class LoaderTests : SceneTest
     public void AddsTheNamedGameOnItsFirstUpdateAndHandsItsParametersBeforeStart()
     {
         ProbeGame.Seen.Clear();
+        // A device whose decimal separator is a comma reads the scene's "1.5" all the same.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         LanbetroMonoBehaviour loader = Loader("ProbeGame, Tests",
             new Dictionary<string, string> { { "name", "fire" }, { "count", "3" }, { "half", "1.5" }, { "yes", "true" }, { "two", "2" }, { "word", "True" } },
             new[] { "clip" });
@@ -36,6 +39,7 @@ public class LoaderTests : SceneTest
         Assert.NotNull(loader.GetComponent<ProbeGame>());
         Assert.Empty(ProbeGame.Seen);
         EngineHost.Step();
+        System.Globalization.CultureInfo.CurrentCulture = culture;
 
         Assert.Equal(new[] { "start", "fire", "3", "-1", "1.5", "True", "False", "True", "clip", "True" }, ProbeGame.Seen);
         Assert.Contains(EngineHost.Output, l => l.StartsWith("[warning]") && l.Contains("half"));

@@ -88,8 +88,16 @@ public class MapTests : SceneTest
         Messenger.Broadcast("isShowWuKong");
         Assert.NotNull(GameObject.Find("effect_wukong"));
 
+        // Out of the middle of the map, heading right: follow stops, and resumes as the bee passes the camera.
+        System.Collections.Generic.List<bool> stops = new System.Collections.Generic.List<bool>();
+        Callback<bool> listener = stops.Add;
+        Messenger<bool>.AddListener("StopFllowCamera", listener);
+        Messenger<bool>.Broadcast("IsVisible1", true);
+        Messenger<bool>.Broadcast("IsVisible2", false);
         PressAndRelease(new Vector3(2, -3, 0));
         EngineHost.Run(4.5f);
+        Messenger<bool>.RemoveListener("StopFllowCamera", listener);
+        Assert.Equal(new[] { true, false }, stops);
         Assert.Equal(new Vector3(2, -3.5f, 0), bee.transform.position);
         Assert.Equal("Main", Scene);
 

@@ -73,6 +73,8 @@ public class PictureGameTests : SceneTest
     [Fact]
     public void WolfGameEndsInLoadingAfterSevenRightWolves()
     {
+        // At 20 frames a second a step of the figure is wider than the stop window around its target.
+        EngineHost.FrameTime = 1f / 20;
         MainCamera();
         GameObject gameOver = Obj("GameOver_new_1");
         Armature("StoneHuman", 0, -3);

@@ -38,8 +38,10 @@ public class WritingTests : SceneTest
         EngineHost.Release(); EngineHost.Step();
     }
 
-    [Fact]
-    public void TwoStrokesWrittenLoadTheNextWritingScene()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TwoStrokesWrittenLoadTheNextWritingScene(bool pickups)
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene("writescene_1");
         EngineHost.Step();
@@ -55,8 +57,8 @@ public class WritingTests : SceneTest
         game.m_ReadyLine = new List<DrawReadyLine>();
         game.m_TipsLines = new List<DrawTipsLine>();
         game.m_TouchLines = new List<DrawTouchLine>();
-        PickupThingsController pickups = Obj("pickups", 0, 0, root.transform).AddComponent<PickupThingsController>();
-        game.m_PickupThingsController = pickups;
+        PickupThingsController things = Obj("pickups", 0, 0, root.transform).AddComponent<PickupThingsController>();
+        game.m_PickupThingsController = pickups ? things : null;
         List<GameObject> stars = new List<GameObject>();
         for (int s = 0; s < 2; s++)
         {
@@ -71,7 +73,7 @@ public class WritingTests : SceneTest
             DrawTouchLine touch = Line<DrawTouchLine>("touch" + s, root.transform);
             touch.m_iTweenPath = path;
             game.m_TouchLines.Add(touch);
-            GameObject list = Obj("list" + s, 0, 0, pickups.transform);
+            GameObject list = Obj("list" + s, 0, 0, things.transform);
             list.AddComponent<ListOfPickupThing>();
             foreach (int n in new[] { 2, 4 })
             {
@@ -102,7 +104,7 @@ public class WritingTests : SceneTest
         Await(0, "[audio] letter");
         EngineHost.Run(1);
         Assert.Equal(strokes[0][0], player.transform.position);
-        Assert.True(stars[0].transform.localScale.x > 0.9f);
+        Assert.Equal(pickups, stars[0].transform.localScale.x > 0.9f);
         LineRenderer ink = game.m_TouchLines[0].GetComponent<LineRenderer>();
 
         Trace(strokes[0].Take(3));
@@ -134,6 +136,7 @@ public class WritingTests : SceneTest
         demo.m_TimesDeltaTime = 0.5f;
         demo.m_Paths = new List<iTweenPath> { Path("a", root.transform, Stroke(-3, 0, 3, 0).Take(2).ToArray()), Path("b", root.transform, Stroke(0, 3, 0, -3).Take(2).ToArray()) };
         demo.m_SmallLines = new List<DrawSmallLine> { Line<DrawSmallLine>("la", root.transform), Line<DrawSmallLine>("lb", root.transform) };
+        demo.m_SmallLines[1].m_DrawSpeed = 3;
         root.SetActive(true);
         LineRenderer a = demo.m_SmallLines[0].GetComponent<LineRenderer>(), b = demo.m_SmallLines[1].GetComponent<LineRenderer>();
         int full = iTween.GetDrawPath(demo.m_Paths[0].nodes.ToArray()).Count;

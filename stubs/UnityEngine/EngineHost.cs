@@ -11,7 +11,8 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        public const float FrameTime = 1f / 60f;
+        /// <summary>The game time of one frame: 1/60 s, unless a test plays at a lower frame rate.</summary>
+        public static float FrameTime = 1f / 60f;
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
@@ -43,7 +44,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in scene.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             scene.Clear(); coroutines.Clear(); destroyQueue.Clear(); prefabs.Clear();
-            pendingScene = null; frame = 0; time = 0;
+            pendingScene = null; frame = 0; time = 0; FrameTime = 1f / 60f;
             mousePosition = Vector3.zero; mouseHeld = false; mouseDownFrame = mouseUpFrame = -1;
             PlayerPrefs.DeleteAll();
             Application.internetReachability = NetworkReachability.NotReachable;
@@ -98,7 +99,7 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            time = frame * (double)FrameTime;
+            time += FrameTime;
             for (int guard = 0; guard < 10; guard++)
             {
                 var toStart = Behaviours(false).Where(b => !b.started).ToList();

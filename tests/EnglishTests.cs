@@ -59,14 +59,14 @@ public class EnglishTests : SceneTest
         for (int tap = 0; tap < 20; tap++)
         {
             GameObject tree = Fruits.Select(f => GameObject.Find("tree_" + f + "(Clone)")).First(t => t != null);
-            Vector3 basket = tree.transform.Find("basket").position;
-            GameObject fruit = Enumerable.Range(0, 5).Select(i => tree.transform.Find("fruit" + i).gameObject).First(f => f.transform.position != basket);
+            Transform basket = tree.transform.Find("basket");
+            GameObject fruit = Enumerable.Range(0, 5).Select(i => tree.transform.Find("fruit" + i).gameObject).First(f => f.transform.position != basket.position);
             mark = Mark;
             EngineHost.Tap(fruit);
             EngineHost.Run(3);
             Assert.Single(Since(mark), l => l.Contains("touched_1"));
             if (tap > 0) continue;
-            EngineHost.Tap(tree.transform.Find("basket").gameObject);
+            EngineHost.Tap(basket.gameObject);
             EngineHost.Run(3);
             Assert.Single(Since(mark), l => l.Contains("touched_1"));
         }
@@ -127,7 +127,7 @@ public class EnglishTests : SceneTest
         EngineHost.PointerAt(new Vector3(10, 10, 0)); EngineHost.Step();
         Assert.Equal(rest, apple.transform.position);
 
-        WrongDropGoesBack(GameObject.Find("Apple"), GameObject.Find("target1").transform.position, "Audios/english_level1_scene3/wrong");
+        WrongDropGoesBack(apple, GameObject.Find("target1").transform.position, "Audios/english_level1_scene3/wrong");
 
         for (int i = 0; i < 4; i++)
         {

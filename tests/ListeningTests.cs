@@ -74,8 +74,7 @@ public class ListeningTests : SceneTest
     public void GameManager2LoadsScene3AfterEightRightTaps()
     {
         MainCamera();
-        Transform root = Characters(24, Enumerable.Range(9, 8));
-        Transform[] pieces = Numbered("character", 17, 24).Select(root.Find).ToArray();
+        Transform[] pieces = Numbered("character", 17, 24).Select(Characters(24, Enumerable.Range(9, 8)).Find).ToArray();
         foreach (Transform piece in pieces) piece.gameObject.AddComponent<SpriteRenderer>();
         Armature("lanbetro", 0, 4);
         Loader("GameManager2", Values, Praise().Concat(new[] { "character1", "character3", "bf2", "bf5", "wshd", "LanbetroSay_21", "LanbetroSay_22" }),

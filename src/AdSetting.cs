@@ -72,7 +72,6 @@ public class AdSetting : MonoBehaviour
 
     IEnumerator GetAdSetting()
     {
-        WWWForm form = new WWWForm();
         var w = new WWW("http://api.example/api/adsetting?package_name=com.example.englishcard");
 
         // Polls once per frame until the request completes.
@@ -164,7 +163,6 @@ public class AdSetting : MonoBehaviour
 
     IEnumerator GetLocation()
     {
-        WWWForm form = new WWWForm();
         var w = new WWW("http://int.dpool.sina.com.cn/iplookup/iplookup.php?format=json");
 
         while (!w.isDone)

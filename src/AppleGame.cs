@@ -407,8 +407,7 @@ public class AppleGame : ILMonoBehaviour
         // Relies on the current animation name being numeric. Idle 28 gives tap 25, and when 25
         // completes AppleAnimationEvent starts the movement.
         int index = int.Parse(target.animation.lastAnimationName);
-        int playIndex = 0;
-        playIndex = index - 3;
+        int playIndex = index - 3;
         string aniName = playIndex.ToString();
         target.animation.Play(aniName, -1);
     }
@@ -460,9 +459,8 @@ public class AppleGame : ILMonoBehaviour
             int index = UnityEngine.Random.Range(0, 8);
             int priIndex = arrayNum[index];
             int nowIndex = arrayNum[i];
-            int temp = nowIndex;
             arrayNum[i] = priIndex;
-            arrayNum[index] = temp;
+            arrayNum[index] = nowIndex;
         }
         return arrayNum;
     }

@@ -185,7 +185,6 @@ public class BeePlayerControl : MonoBehaviour
 
 	void initAudio()
 	{
-		GameObject gg = GameObject.Find ("AudioPlayer");
 		audioPlayerBg = GameObject.Find ("AudioPlayer").GetComponent<AudioSource>();
 
 	}

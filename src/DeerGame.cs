@@ -482,9 +482,8 @@ public class DeerGame : ILMonoBehaviour {
 			int random = Random.Range(0, _list.Length);
 			int temp = _list[random];
 			int temp_2 = _list[i];
-			var temp_3 = temp_2;
 			_list[i] = temp;
-			_list[random] = temp_3;
+			_list[random] = temp_2;
 		}
 
 		return _list;

@@ -247,10 +247,9 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [16].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [16];
 							Vector3 siteOld = goes [16].transform.localPosition;
-							Vector3 oldobj = goes [16].transform.localPosition;
 							// Drops the piece to y = -1.5 and keeps its x. It is placed there at
 							// once, and MoveCharacter then lerps it over delayTime.
-							Vector3 sitePos = new Vector3 (oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3 (siteOld.x, -1.5f, 0);
 							goes [16].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [8]));
@@ -272,8 +271,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [17].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [17];
 							Vector3 siteOld = goes [17].transform.localPosition;
-							Vector3 oldobj = goes [17].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [17].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [9]));
@@ -295,8 +293,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [18].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [18];
 							Vector3 siteOld = goes [18].transform.localPosition;
-							Vector3 oldobj = goes [18].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [18].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [10]));
@@ -318,8 +315,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [19].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [19];
 							Vector3 siteOld = goes [19].transform.localPosition;
-							Vector3 oldobj = goes [19].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [19].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [11]));
@@ -341,8 +337,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [20].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [20];
 							Vector3 siteOld = goes [20].transform.localPosition;
-							Vector3 oldobj = goes [20].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [20].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [12]));
@@ -364,8 +359,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [21].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [21];
 							Vector3 siteOld = goes [21].transform.localPosition;
-							Vector3 oldobj = goes [21].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [21].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [13]));
@@ -387,8 +381,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [22].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [22];
 							Vector3 siteOld = goes [22].transform.localPosition;
-							Vector3 oldobj = goes [22].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [22].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [14]));
@@ -413,8 +406,7 @@ public class GameManager2 : ILMonoBehaviour {
 							goes [23].GetComponent<Renderer> ().sortingOrder = 1;
 							GameObject move = goes [23];
 							Vector3 siteOld = goes [23].transform.localPosition;
-							Vector3 oldobj = goes [23].transform.localPosition;
-							Vector3 sitePos = new Vector3(oldobj.x, -1.5f, 0);
+							Vector3 sitePos = new Vector3(siteOld.x, -1.5f, 0);
 							goes [23].transform.localPosition = sitePos;
 							StartCoroutine (MoveCharacter (move, siteOld, sitePos, delayTime));
 							StartCoroutine (DelayAnimationYes (goes [15]));

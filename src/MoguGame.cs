@@ -299,8 +299,7 @@ public class MoguGame : ILMonoBehaviour
 								// The flight time is the x/y distance divided by the speed, so 10
 								// units at velocity 5 takes 2 seconds. Longer trips take longer
 								// rather than moving faster.
-								float time = disWidth / velocity;
-								actionTime = time;
+								actionTime = disWidth / velocity;
 								// This raises the flying mushroom's draw order so it renders over
 								// its neighbours on the way to the basket.
 								currentPinyin.TargetAnimationes [0].GetComponent<UnityArmatureComponent> ().sortingOrder++;
@@ -340,7 +339,6 @@ public class MoguGame : ILMonoBehaviour
 						int randomIndex = UnityEngine.Random.Range (0, 8);
 						int temp = _list [randomIndex];
 						int temp1 = _list [i];
-						temp1 = _list [i];
 						_list [i] = temp;
 						_list [randomIndex] = temp1;
 				}

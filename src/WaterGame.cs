@@ -318,10 +318,9 @@ public class WaterGame : ILMonoBehaviour
 			int random = UnityEngine.Random.Range (0, 7);
 			int a = randomNumbers [random];
 			int b = randomNumbers [i];
-			int temp = b;
 
 			randomNumbers [i] = a;
-			randomNumbers [random] = temp;
+			randomNumbers [random] = b;
 		}
 
 		return randomNumbers;
@@ -339,16 +338,15 @@ public class WaterGame : ILMonoBehaviour
 		// needs "SmallWater" and "Word" children.
 		for (int i = 0; i < 7; i++) {
 			string sign = "SmallWaterWithWord" + i;
-			GameObject gameObject = SmallWaters.transform.Find (sign).gameObject ;
-			GameObject gameObjBak = SmallWaters.transform.Find (sign).gameObject ;
-			UnityArmatureComponent uac = gameObject.transform.Find ("SmallWater").GetComponent<UnityArmatureComponent> ();
+			GameObject waterWithWord = SmallWaters.transform.Find (sign).gameObject ;
+			UnityArmatureComponent uac = waterWithWord.transform.Find ("SmallWater").GetComponent<UnityArmatureComponent> ();
 			uac.AddEventListener (EventObject.COMPLETE, SmallWaterEvent);
 
-			UnityArmatureComponent uac_word = gameObject.transform.Find ("Word").GetComponent<UnityArmatureComponent> ();
+			UnityArmatureComponent uac_word = waterWithWord.transform.Find ("Word").GetComponent<UnityArmatureComponent> ();
 			uac_word.AddEventListener (EventObject.COMPLETE, WordEvent);
 
 			int index = randomIndex [i];
-			FirstGameWater first_game_water = new FirstGameWater (gameObjBak, index, uac,uac_word);
+			FirstGameWater first_game_water = new FirstGameWater (waterWithWord, index, uac,uac_word);
 			first_game_water.InitShow ();
 			m_TouchGameObjects.Add (first_game_water);
 		}

@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWWForm { }
-
     public class WWW : CustomYieldInstruction
     {
         public const string HostVariable = "STANDIN_WWW_HOST";

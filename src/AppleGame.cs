@@ -192,7 +192,7 @@ public class AppleGame : ILMonoBehaviour
                         //播放点击苹果的音效
                         PlayCustomAudio(appleAudio, touchAudio);
 
-                        isTouchTrue = audio_RandomList[needIndex] == apples_tree[i].AppleType ? true : false;
+                        isTouchTrue = audio_RandomList[needIndex] == apples_tree[i].AppleType;
                         if (isTouchTrue)
                         {
                             //点击到正确的苹果

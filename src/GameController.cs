@@ -59,8 +59,8 @@ public class GameController : MonoBehaviour
         m_CurrentWriteTimes = 0;
         m_OverParticalTimes = 0;
         m_LastWriteTimes = m_CurrentWriteTimes;
-        m_TouchingPartical = Instantiate(m_TouchingParticalPrefab, Vector3.zero, m_TouchingParticalPrefab.transform.localRotation) as ParticleSystem;
-        m_WriteOverPartical = Instantiate(m_WriteOverParticalPrefab, Vector3.zero, m_WriteOverParticalPrefab.transform.localRotation) as ParticleSystem;
+        m_TouchingPartical = Instantiate(m_TouchingParticalPrefab, Vector3.zero, m_TouchingParticalPrefab.transform.localRotation);
+        m_WriteOverPartical = Instantiate(m_WriteOverParticalPrefab, Vector3.zero, m_WriteOverParticalPrefab.transform.localRotation);
         StartCoroutine(ShowTips());
     }
     void Update()

@@ -92,7 +92,7 @@ public class PickupThing : MonoBehaviour
             }
         }
         // Pickups can be collected only while the player is being dragged.
-        m_BoxCollider.enabled = GameController._instance.IsTouchEnabled ? true : false;
+        m_BoxCollider.enabled = GameController._instance.IsTouchEnabled;
     }
     public void Show(PickupThing lastThing = null)
     {

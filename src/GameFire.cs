@@ -446,8 +446,8 @@ public class GameFire : ILMonoBehaviour
         for (int i = 0; i < 17; i++)
         {
             string objName = "character" + (i + 1);
-            GameObject characte = character.transform.Find(objName).gameObject;
-            goes[i] = characte;
+            GameObject child = character.transform.Find(objName).gameObject;
+            goes[i] = child;
             posOld[i] = goes[i].transform.localPosition;
         }
         return goes;

@@ -434,9 +434,9 @@ public class GameTree : ILMonoBehaviour
     {
         for (int i = 0; i < 9; ++i)
         {
-            string aa = "character" + (i + 1);
+            string objName = "character" + (i + 1);
             //子对象
-            GameObject child = character.transform.Find(aa).gameObject;
+            GameObject child = character.transform.Find(objName).gameObject;
 
             goes[i] = child;
             posOld[i] = goes[i].transform.localPosition;

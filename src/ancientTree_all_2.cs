@@ -475,8 +475,8 @@ public class ancientTree_all_2 : ILMonoBehaviour
         {
             _jiujiu.animation.Play("13_0", -1);
         }
-        int _rightAudio = UnityEngine.Random.Range(1, 7);
-        switch (_rightAudio)
+        int _wrongAudio = UnityEngine.Random.Range(1, 7);
+        switch (_wrongAudio)
         {
             case 1:
                 PlayCustomAudio(audioCommon_wrong1, false);

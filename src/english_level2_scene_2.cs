@@ -363,7 +363,7 @@ public class english_level2_scene_2 : MonoBehaviour
         // plane, where 0 points up. For example, from (0,0) to (0,1) gives v1=0 and v2=-1, so the
         // angle is 90, then -90, then 0. From (0,0) to (1,0) gives v1=-1 and v2=0, so the angle is
         // 180, and 180 + 90 = 270.
-        float cos, angle, hude2j;
+        float cos, angle, radian;
         float v1;
         float v2;
         v1 = from_.x - to_.x;
@@ -371,9 +371,9 @@ public class english_level2_scene_2 : MonoBehaviour
         //根据AB坐标求cosB
         cos = v1 / Mathf.Sqrt(Mathf.Pow(v1, 2) + Mathf.Pow(v2, 2));
         //求出弧度
-        hude2j = Mathf.Acos(cos);
+        radian = Mathf.Acos(cos);
         //将弧度转换为角度。
-        angle = 180 / (Mathf.PI / hude2j);
+        angle = 180 / (Mathf.PI / radian);
         // Acos only yields 0 to 180, so the sign of v2 picks the half-plane.
         if (v2 < 0)
         {

@@ -208,9 +208,9 @@ public class english_level2_scene_3 : MonoBehaviour
         float angle_y = from_.y - to_.y;
         float length = Mathf.Sqrt(Mathf.Pow(angle_x, 2) + Mathf.Pow(angle_y, 2));
         float cos_ = angle_x / length;
-        float radina = Mathf.Acos(cos_);//用反三角函数求弧度 
+        float radian = Mathf.Acos(cos_);//用反三角函数求弧度 
 
-        float angle__ = 180 / (Mathf.PI / radina);//将弧度转换成角度 
+        float angle__ = 180 / (Mathf.PI / radian);//将弧度转换成角度 
 
         // Acos only yields 0 to 180 degrees, so the sign of y picks the lower half.
         if (angle_y < 0)

@@ -76,7 +76,7 @@ public class Fish_Controller : MonoBehaviour {
 		pathIndex = Random.Range (0, 6);
 		_fish_object.transform.position = pathListReserve[pathIndex][0];
 		// Gives a whole-second wait of 1 to 9.
-		int _delayTime = Random.Range (1, WUZHEI);
+		int _delayTime = Random.Range (1, 10);
 		yield return new WaitForSeconds (_delayTime);
 		_touchEnable = true;
 		_fish.animation.Play ("1",-1);
@@ -100,7 +100,7 @@ public class Fish_Controller : MonoBehaviour {
 		_fish.animation.Play ("4",-1);
 		pathIndex = Random.Range (0, 6);
 		_fish_object.transform.position = pathList[pathIndex][0];
-		int _delayTime = Random.Range (1, WUZHEI);
+		int _delayTime = Random.Range (1, 10);
 		yield return new WaitForSeconds (_delayTime);
 		Hashtable args = new Hashtable ();
 		args.Add ("easeType", iTween.EaseType.linear);

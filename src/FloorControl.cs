@@ -32,7 +32,7 @@ public class FloorControl : MonoBehaviour {
 		Messenger<int>.AddListener ("Msg_OpenDoor", OpenDoor);
 		// 6.4 is half of WIDTH, so floors are centred on multiples of 12.8. For example, x = 12.8
 		// gives 19.2 / 12.8 = 1.5, truncated to 1.
-		int _floorIndex = (int)((this.transform.position.x + 6.4) / 12.8f);
+		int _floorIndex = (int)((this.transform.position.x + 6.4) / WIDTH);
 
 		SetThumb (_floorIndex);
 
@@ -71,7 +71,7 @@ public class FloorControl : MonoBehaviour {
 			int _floorIndex = 0;
 			if (_floor_position.x < 0) {
 				//负区域
-				int value = (int)((_floor_position.x - 6.4) / 12.8f);
+				int value = (int)((_floor_position.x - 6.4) / WIDTH);
 				value = Mathf.Abs (value);
 				int _temp;
 				if (value >= 10) {
@@ -83,7 +83,7 @@ public class FloorControl : MonoBehaviour {
 				Debug.Log ("value="+value+",floorIndex="+_floorIndex);
 			}else {
 				//正区域
-				_floorIndex = (int)(((_floor_position.x + 6.4) / 12.8f) % 10);
+				_floorIndex = (int)(((_floor_position.x + 6.4) / WIDTH) % 10);
 				Debug.Log ("floor_position.x = " + _floor_position.x +",floorIndex = " + _floorIndex);
 			}
 

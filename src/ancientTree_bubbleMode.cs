@@ -30,8 +30,7 @@ public class ancientTree_bubbleMode {
 	public static  string JU_AMATION_WRONG="3";
 
 	/// <summary>
-	/// Type codes used by setType, hide and wrong; JU is 3 and QU is 4, so the switch cases are
-	/// ordered by code, not by name.
+	/// Type codes used by setType, hide and wrong.
 	/// </summary>
 	public const  int JI=0;
 	public const  int QI=1;
@@ -80,22 +79,22 @@ public class ancientTree_bubbleMode {
 	public void setType(int _value){
 		_type = _value;
 		switch (_type) {
-		case 0:
+		case JI:
 			_node.animation.Play(JI_AMATION_NORMAL, -1);	
 			break;
-		case 1:
+		case QI:
 			_node.animation.Play(QI_AMATION_NORMAL, -1);	
 			break;
-		case 2:
+		case XI:
 			_node.animation.Play(XI_AMATION_NORMAL, -1);	
 			break;
-		case 4:
+		case QU:
 			_node.animation.Play(QU_AMATION_NORMAL, -1);	
 			break;
-		case 3:
+		case JU:
 			_node.animation.Play(JU_AMATION_NORMAL, -1);	
 			break;
-		case 5:
+		case XU:
 			_node.animation.Play(XU_AMATION_NORMAL, -1);	
 			break;
 		} 
@@ -107,22 +106,22 @@ public class ancientTree_bubbleMode {
 	public void hide (){
 		
 		switch (_type) {
-		case 0:
+		case JI:
 			_node.animation.Play(JI_AMATION_HIDE, -1);	
 			break;
-		case 1:
+		case QI:
 			_node.animation.Play(QI_AMATION_HIDE, -1);	
 			break;
-		case 2:
+		case XI:
 			_node.animation.Play(XI_AMATION_HIDE, -1);	
 			break;
-		case 4:
+		case QU:
 			_node.animation.Play(QU_AMATION_HIDE, -1);	
 			break;
-		case 3:
+		case JU:
 			_node.animation.Play(JU_AMATION_HIDE, -1);	
 			break;
-		case 5:
+		case XU:
 			_node.animation.Play(XU_AMATION_HIDE, -1);	
 			break;
 				
@@ -132,22 +131,22 @@ public class ancientTree_bubbleMode {
 		
 	public void wrong(){
 		switch (_type) {
-		case 0:
+		case JI:
 			_node.animation.Play(JI_AMATION_WRONG, -1);	
 			break;
-		case 1:
+		case QI:
 			_node.animation.Play(QI_AMATION_WRONG, -1);	
 			break;
-		case 2:
+		case XI:
 			_node.animation.Play(XI_AMATION_WRONG, -1);	
 			break;
-		case 4:
+		case QU:
 			_node.animation.Play(QU_AMATION_WRONG, -1);	
 			break;
-		case 3:
+		case JU:
 			_node.animation.Play(JU_AMATION_WRONG, -1);	
 			break;
-		case 5:
+		case XU:
 			_node.animation.Play(XU_AMATION_WRONG, -1);	
 			break;
 		}

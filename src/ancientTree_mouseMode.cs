@@ -192,30 +192,30 @@ public class ancientTree_mouseMode
         _type = _value;
         switch (_type)
         {
-            case 0:
+            case JI:
                 // Play count -1 leaves the loop count to the animation data; the COMPLETE handler
                 // still swaps show for idle.
                 _node.animation.Play(JI_AMATION_SHOW, -1);
                 break;
-            case 1:
+            case QI:
                 _node.animation.Play(QI_AMATION_SHOW, -1);
                 break;
-            case 2:
+            case XI:
                 _node.animation.Play(XI_AMATION_SHOW, -1);
                 break;
-            case 3:
+            case GE:
                 _node.animation.Play(GE_AMATION_SHOW, -1);
                 break;
-            case 4:
+            case KU:
                 _node.animation.Play(KU_AMATION_SHOW, -1);
                 break;
-            case 5:
+            case KE:
                 _node.animation.Play(KE_AMATION_SHOW, -1);
                 break;
-            case 6:
+            case HU:
                 _node.animation.Play(HU_AMATION_SHOW, -1);
                 break;
-            case 7:
+            case HE:
                 _node.animation.Play(HE_AMATION_SHOW, -1);
                 break;
         }
@@ -229,28 +229,28 @@ public class ancientTree_mouseMode
         _isWrong = false;
         switch (_type)
         {
-            case 0:
+            case JI:
                 _node.animation.Play(JI_AMATION_SHOW, -1);
                 break;
-            case 1:
+            case QI:
                 _node.animation.Play(QI_AMATION_SHOW, -1);
                 break;
-            case 2:
+            case XI:
                 _node.animation.Play(XI_AMATION_SHOW, -1);
                 break;
-            case 3:
+            case GE:
                 _node.animation.Play(GE_AMATION_SHOW, -1);
                 break;
-            case 4:
+            case KU:
                 _node.animation.Play(KU_AMATION_SHOW, -1);
                 break;
-            case 5:
+            case KE:
                 _node.animation.Play(KE_AMATION_SHOW, -1);
                 break;
-            case 6:
+            case HU:
                 _node.animation.Play(HU_AMATION_SHOW, -1);
                 break;
-            case 7:
+            case HE:
                 _node.animation.Play(HE_AMATION_SHOW, -1);
                 break;
         }
@@ -263,28 +263,28 @@ public class ancientTree_mouseMode
         // characterReShow.
         switch (_type)
         {
-            case 0:
+            case JI:
                 _node.animation.Play(JI_AMATION_HIDE, -1);
                 break;
-            case 1:
+            case QI:
                 _node.animation.Play(QI_AMATION_HIDE, -1);
                 break;
-            case 2:
+            case XI:
                 _node.animation.Play(XI_AMATION_HIDE, -1);
                 break;
-            case 3:
+            case GE:
                 _node.animation.Play(GE_AMATION_HIDE, -1);
                 break;
-            case 4:
+            case KU:
                 _node.animation.Play(KU_AMATION_HIDE, -1);
                 break;
-            case 5:
+            case KE:
                 _node.animation.Play(KE_AMATION_HIDE, -1);
                 break;
-            case 6:
+            case HU:
                 _node.animation.Play(HU_AMATION_HIDE, -1);
                 break;
-            case 7:
+            case HE:
                 _node.animation.Play(HE_AMATION_HIDE, -1);
                 break;
         }
@@ -297,28 +297,28 @@ public class ancientTree_mouseMode
         _isWrong = true;
         switch (_type)
         {
-            case 0:
+            case JI:
                 _node.animation.Play(JI_AMATION_WRONG, -1);
                 break;
-            case 1:
+            case QI:
                 _node.animation.Play(QI_AMATION_WRONG, -1);
                 break;
-            case 2:
+            case XI:
                 _node.animation.Play(XI_AMATION_WRONG, -1);
                 break;
-            case 3:
+            case GE:
                 _node.animation.Play(GE_AMATION_WRONG, -1);
                 break;
-            case 4:
+            case KU:
                 _node.animation.Play(KU_AMATION_WRONG, -1);
                 break;
-            case 5:
+            case KE:
                 _node.animation.Play(KE_AMATION_WRONG, -1);
                 break;
-            case 6:
+            case HU:
                 _node.animation.Play(HU_AMATION_WRONG, -1);
                 break;
-            case 7:
+            case HE:
                 _node.animation.Play(HE_AMATION_WRONG, -1);
                 break;
         }

@@ -120,27 +120,27 @@ public class ancientTree_all_2 : ILMonoBehaviour
         touchEnable = true;
         switch(_choose_num)
         {
-            case 0:
+            case ancientTree_bubbleMode.JI:
                 PlayCustomAudio(audio_ji, false);
                 yield return new WaitForSeconds(audio_ji.length);
                 break;
-            case 3:
+            case ancientTree_bubbleMode.JU:
                 PlayCustomAudio(audio_ju, false);
                 yield return new WaitForSeconds(audio_ju.length);
                 break;
-            case 1:
+            case ancientTree_bubbleMode.QI:
                 PlayCustomAudio(audio_qi, false);
                 yield return new WaitForSeconds(audio_qi.length);
                 break;
-            case 4:
+            case ancientTree_bubbleMode.QU:
                 PlayCustomAudio(audio_qu, false);
                 yield return new WaitForSeconds(audio_qu.length);
                 break;
-            case 2:
+            case ancientTree_bubbleMode.XI:
                 PlayCustomAudio(audio_xi, false);
                 yield return new WaitForSeconds(audio_xi.length);
                 break;
-            case 5:
+            case ancientTree_bubbleMode.XU:
                 PlayCustomAudio(audio_xu, false);
                 yield return new WaitForSeconds(audio_xu.length);
                 break;

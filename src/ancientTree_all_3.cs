@@ -94,35 +94,35 @@ public class ancientTree_all_3 : ILMonoBehaviour {
 		// The type-to-clip mapping here must match the one in resetChooseCharacterTarget and
 		// playCharacterAudio, or the spoken syllable and the correct mouse disagree.
 		switch (chooseCharacter) {
-		case 3:
+		case ancientTree_mouseMode.GE:
 			PlayCustomAudio(audio_ge, false);
 			yield return new WaitForSeconds(audio_ge.length);
 			break;
-		case 6:
+		case ancientTree_mouseMode.HU:
 			PlayCustomAudio(audio_hu, false);
 			yield return new WaitForSeconds(audio_hu.length);
 			break;
-		case 5:
+		case ancientTree_mouseMode.KE:
 			PlayCustomAudio(audio_ke, false);
 			yield return new WaitForSeconds(audio_ke.length);
 			break;
-		case 4:
+		case ancientTree_mouseMode.KU:
 			PlayCustomAudio(audio_ku, false);
 			yield return new WaitForSeconds(audio_ku.length);
 			break;
-		case 7:
+		case ancientTree_mouseMode.HE:
 			PlayCustomAudio(audio_he, false);
 			yield return new WaitForSeconds(audio_he.length);
 			break;
-		case 0:
+		case ancientTree_mouseMode.JI:
 			PlayCustomAudio(audio_ji, false);
 			yield return new WaitForSeconds(audio_ji.length);
 			break;
-		case 1:
+		case ancientTree_mouseMode.QI:
 			PlayCustomAudio(audio_qi, false);
 			yield return new WaitForSeconds(audio_qi.length);
 			break;
-		case 2:
+		case ancientTree_mouseMode.XI:
 			PlayCustomAudio(audio_xi, false);
 			yield return new WaitForSeconds(audio_xi.length);
 			break;
@@ -148,35 +148,35 @@ public class ancientTree_all_3 : ILMonoBehaviour {
 		chooseCharacter = _mouseList[listIndex%8].getType ();
 
 		switch (chooseCharacter) {
-		case 3:
+		case ancientTree_mouseMode.GE:
 			PlayCustomAudio(audio_ge, false);
 			yield return new WaitForSeconds(audio_ge.length);
 			break;
-		case 6:
+		case ancientTree_mouseMode.HU:
 			PlayCustomAudio(audio_hu, false);
 			yield return new WaitForSeconds(audio_hu.length);
 			break;
-		case 5:
+		case ancientTree_mouseMode.KE:
 			PlayCustomAudio(audio_ke, false);
 			yield return new WaitForSeconds(audio_ke.length);
 			break;
-		case 4:
+		case ancientTree_mouseMode.KU:
 			PlayCustomAudio(audio_ku, false);
 			yield return new WaitForSeconds(audio_ku.length);
 			break;
-		case 7:
+		case ancientTree_mouseMode.HE:
 			PlayCustomAudio(audio_he, false);
 			yield return new WaitForSeconds(audio_he.length);
 			break;
-		case 0:
+		case ancientTree_mouseMode.JI:
 			PlayCustomAudio(audio_ji, false);
 			yield return new WaitForSeconds(audio_ji.length);
 			break;
-		case 1:
+		case ancientTree_mouseMode.QI:
 			PlayCustomAudio(audio_qi, false);
 			yield return new WaitForSeconds(audio_qi.length);
 			break;
-		case 2:
+		case ancientTree_mouseMode.XI:
 			PlayCustomAudio(audio_xi, false);
 			yield return new WaitForSeconds(audio_xi.length);
 			break;
@@ -190,35 +190,35 @@ public class ancientTree_all_3 : ILMonoBehaviour {
 	/// </summary>
 	IEnumerator playCharacterAudio(){
 		switch (chooseCharacter) {
-		case 3:
+		case ancientTree_mouseMode.GE:
 			PlayCustomAudio(audio_ge, false);
 			yield return new WaitForSeconds(audio_ge.length);
 			break;
-		case 6:
+		case ancientTree_mouseMode.HU:
 			PlayCustomAudio(audio_hu, false);
 			yield return new WaitForSeconds(audio_hu.length);
 			break;
-		case 5:
+		case ancientTree_mouseMode.KE:
 			PlayCustomAudio(audio_ke, false);
 			yield return new WaitForSeconds(audio_ke.length);
 			break;
-		case 4:
+		case ancientTree_mouseMode.KU:
 			PlayCustomAudio(audio_ku, false);
 			yield return new WaitForSeconds(audio_ku.length);
 			break;
-		case 7:
+		case ancientTree_mouseMode.HE:
 			PlayCustomAudio(audio_he, false);
 			yield return new WaitForSeconds(audio_he.length);
 			break;
-		case 0:
+		case ancientTree_mouseMode.JI:
 			PlayCustomAudio(audio_ji, false);
 			yield return new WaitForSeconds(audio_ji.length);
 			break;
-		case 1:
+		case ancientTree_mouseMode.QI:
 			PlayCustomAudio(audio_qi, false);
 			yield return new WaitForSeconds(audio_qi.length);
 			break;
-		case 2:
+		case ancientTree_mouseMode.XI:
 			PlayCustomAudio(audio_xi, false);
 			yield return new WaitForSeconds(audio_xi.length);
 			break;

@@ -394,38 +394,38 @@ public class tortoise_1_all : ILMonoBehaviour
 		var audio_choose = audio_choosed++;
 		switch (audio_choose % 7 + 1)
 		{
-			case 1:
-				character_choose = 1;
+			case tortoise_CharacterMode.AU_SHI:
+				character_choose = tortoise_CharacterMode.AU_SHI;
 				PlayCustomAudio(au_shi, false);
 				yield return new WaitForSeconds(au_shi.length);
 				break;
-			case 2:
-				character_choose = 2;
+			case tortoise_CharacterMode.AU_SI:
+				character_choose = tortoise_CharacterMode.AU_SI;
 				PlayCustomAudio(au_si, false);
 				yield return new WaitForSeconds(au_si.length);
 				break;
-			case 3:
-				character_choose = 3;
+			case tortoise_CharacterMode.AU_ZI:
+				character_choose = tortoise_CharacterMode.AU_ZI;
 				PlayCustomAudio(au_zi, false);
 				yield return new WaitForSeconds(au_zi.length);
 				break;
-			case 4:
-				character_choose = 4;
+			case tortoise_CharacterMode.AU_ZHI:
+				character_choose = tortoise_CharacterMode.AU_ZHI;
 				PlayCustomAudio(au_zhi, false);
 				yield return new WaitForSeconds(au_zhi.length);
 				break;
-			case 5:
-				character_choose = 5;
+			case tortoise_CharacterMode.AU_CI:
+				character_choose = tortoise_CharacterMode.AU_CI;
 				PlayCustomAudio(au_ci, false);
 				yield return new WaitForSeconds(au_ci.length);
 				break;
-			case 6:
-				character_choose = 6;
+			case tortoise_CharacterMode.AU_CHI:
+				character_choose = tortoise_CharacterMode.AU_CHI;
 				PlayCustomAudio(au_chi, false);
 				yield return new WaitForSeconds(au_chi.length);
 				break;
-			case 7:
-				character_choose = 7;
+			case tortoise_CharacterMode.AU_RI:
+				character_choose = tortoise_CharacterMode.AU_RI;
 				PlayCustomAudio(au_ri, false);
 				yield return new WaitForSeconds(au_ri.length);
 				break;
@@ -441,38 +441,38 @@ public class tortoise_1_all : ILMonoBehaviour
 		// the same layout.
 		switch (character_choose)
 		{
-			case 1:
-				character_choose = 1;
+			case tortoise_CharacterMode.AU_SHI:
+				character_choose = tortoise_CharacterMode.AU_SHI;
 				PlayCustomAudio(au_shi, false);
 				yield return new WaitForSeconds(au_shi.length);
 				break;
-			case 2:
-				character_choose = 2;
+			case tortoise_CharacterMode.AU_SI:
+				character_choose = tortoise_CharacterMode.AU_SI;
 				PlayCustomAudio(au_si, false);
 				yield return new WaitForSeconds(au_si.length);
 				break;
-			case 3:
-				character_choose = 3;
+			case tortoise_CharacterMode.AU_ZI:
+				character_choose = tortoise_CharacterMode.AU_ZI;
 				PlayCustomAudio(au_zi, false);
 				yield return new WaitForSeconds(au_zi.length);
 				break;
-			case 4:
-				character_choose = 4;
+			case tortoise_CharacterMode.AU_ZHI:
+				character_choose = tortoise_CharacterMode.AU_ZHI;
 				PlayCustomAudio(au_zhi, false);
 				yield return new WaitForSeconds(au_zhi.length);
 				break;
-			case 5:
-				character_choose = 5;
+			case tortoise_CharacterMode.AU_CI:
+				character_choose = tortoise_CharacterMode.AU_CI;
 				PlayCustomAudio(au_ci, false);
 				yield return new WaitForSeconds(au_ci.length);
 				break;
-			case 6:
-				character_choose = 6;
+			case tortoise_CharacterMode.AU_CHI:
+				character_choose = tortoise_CharacterMode.AU_CHI;
 				PlayCustomAudio(au_chi, false);
 				yield return new WaitForSeconds(au_chi.length);
 				break;
-			case 7:
-				character_choose = 7;
+			case tortoise_CharacterMode.AU_RI:
+				character_choose = tortoise_CharacterMode.AU_RI;
 				PlayCustomAudio(au_ri, false);
 				yield return new WaitForSeconds(au_ri.length);
 				break;
@@ -489,26 +489,26 @@ public class tortoise_1_all : ILMonoBehaviour
 		// current circle. This happens before finished_index advances in showCircle.
 		switch (character_choose)
 		{
-			case 1:
+			case tortoise_CharacterMode.AU_SHI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.SHI_AMATION_RIGHT_SHOW, -1);
 
 				break;
-			case 2:
+			case tortoise_CharacterMode.AU_SI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.SI_AMATION_RIGHT_SHOW, -1);
 				break;
-			case 3:
+			case tortoise_CharacterMode.AU_ZI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.ZI_AMATION_RIGHT_SHOW, -1);
 				break;
-			case 4:
+			case tortoise_CharacterMode.AU_ZHI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.ZHI_AMATION_RIGHT_SHOW, -1);
 				break;
-			case 5:
+			case tortoise_CharacterMode.AU_CI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.CI_AMATION_RIGHT_SHOW, -1);
 				break;
-			case 6:
+			case tortoise_CharacterMode.AU_CHI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.CHI_AMATION_RIGHT_SHOW, -1);
 				break;
-			case 7:
+			case tortoise_CharacterMode.AU_RI:
 				_circle_1_List[finished_index].animation.Play(tortoise_CharacterMode.RI_AMATION_RIGHT_SHOW, -1);
 				break;
 		}

@@ -211,57 +211,57 @@ public class tortoise_2_all : ILMonoBehaviour
                 // mapping is in reShowAudio, and both must change together.
                 switch (choosesCharacterId)
                 {
-                        case 1:
+                        case tortoise_CharacterMode2.AU_SHI:
                                 {
-                                        choosesCharacterId = 1;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_SHI;
                                         PlayCustomAudio(au_shi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_shi.length);
                                         break;
                                 }
-                        case 2:
+                        case tortoise_CharacterMode2.AU_SI:
                                 {
-                                        choosesCharacterId = 2;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_SI;
                                         PlayCustomAudio(au_si, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_si.length);
                                         break;
                                 }
-                        case 3:
+                        case tortoise_CharacterMode2.AU_ZI:
                                 {
-                                        choosesCharacterId = 3;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_ZI;
                                         PlayCustomAudio(au_zi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_zi.length);
                                         break;
                                 }
-                        case 4:
+                        case tortoise_CharacterMode2.AU_ZHI:
                                 {
-                                        choosesCharacterId = 4;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_ZHI;
                                         PlayCustomAudio(au_zhi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_zhi.length);
                                         break;
                                 }
-                        case 5:
+                        case tortoise_CharacterMode2.AU_CI:
                                 {
-                                        choosesCharacterId = 5;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_CI;
                                         PlayCustomAudio(au_ci, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_ci.length);
                                         break;
                                 }
-                        case 6:
+                        case tortoise_CharacterMode2.AU_CHI:
                                 {
-                                        choosesCharacterId = 6;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_CHI;
                                         PlayCustomAudio(au_chi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_chi.length);
                                         break;
                                 }
-                        case 7:
+                        case tortoise_CharacterMode2.AU_RI:
                                 {
-                                        choosesCharacterId = 7;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_RI;
                                         PlayCustomAudio(au_ri, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_ri.length);
@@ -280,57 +280,57 @@ public class tortoise_2_all : ILMonoBehaviour
 
                 switch (choosesCharacterId)
                 {
-                        case 1:
+                        case tortoise_CharacterMode2.AU_SHI:
                                 {
-                                        choosesCharacterId = 1;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_SHI;
                                         PlayCustomAudio(au_shi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_shi.length);
                                         break;
                                 }
-                        case 2:
+                        case tortoise_CharacterMode2.AU_SI:
                                 {
-                                        choosesCharacterId = 2;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_SI;
                                         PlayCustomAudio(au_si, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_si.length);
                                         break;
                                 }
-                        case 3:
+                        case tortoise_CharacterMode2.AU_ZI:
                                 {
-                                        choosesCharacterId = 3;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_ZI;
                                         PlayCustomAudio(au_zi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_zi.length);
                                         break;
                                 }
-                        case 4:
+                        case tortoise_CharacterMode2.AU_ZHI:
                                 {
-                                        choosesCharacterId = 4;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_ZHI;
                                         PlayCustomAudio(au_zhi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_zhi.length);
                                         break;
                                 }
-                        case 5:
+                        case tortoise_CharacterMode2.AU_CI:
                                 {
-                                        choosesCharacterId = 5;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_CI;
                                         PlayCustomAudio(au_ci, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_ci.length);
                                         break;
                                 }
-                        case 6:
+                        case tortoise_CharacterMode2.AU_CHI:
                                 {
-                                        choosesCharacterId = 6;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_CHI;
                                         PlayCustomAudio(au_chi, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_chi.length);
                                         break;
                                 }
-                        case 7:
+                        case tortoise_CharacterMode2.AU_RI:
                                 {
-                                        choosesCharacterId = 7;
+                                        choosesCharacterId = tortoise_CharacterMode2.AU_RI;
                                         PlayCustomAudio(au_ri, false);
                                         tortoise_2_lanbetro.animation.Play("10", -1);
                                         yield return new WaitForSeconds(au_ri.length);

@@ -278,38 +278,38 @@ public class tortoise_3_all : ILMonoBehaviour
         touchEnable = true;
         switch (choosesCharacterId)
         {
-            case 1:
-                choosesCharacterId = 1;
+            case tortoise_characterMode3.AU_SHI:
+                choosesCharacterId = tortoise_characterMode3.AU_SHI;
                 PlayCustomAudio(au_shi, false);
                 yield return new WaitForSeconds(au_shi.length);
                 break;
-            case 2:
-                choosesCharacterId = 2;
+            case tortoise_characterMode3.AU_SI:
+                choosesCharacterId = tortoise_characterMode3.AU_SI;
                 PlayCustomAudio(au_si, false);
                 yield return new WaitForSeconds(au_si.length);
                 break;
-            case 3:
-                choosesCharacterId = 3;
+            case tortoise_characterMode3.AU_ZI:
+                choosesCharacterId = tortoise_characterMode3.AU_ZI;
                 PlayCustomAudio(au_zi, false);
                 yield return new WaitForSeconds(au_zi.length);
                 break;
-            case 4:
-                choosesCharacterId = 4;
+            case tortoise_characterMode3.AU_ZHI:
+                choosesCharacterId = tortoise_characterMode3.AU_ZHI;
                 PlayCustomAudio(au_zhi, false);
                 yield return new WaitForSeconds(au_zhi.length);
                 break;
-            case 5:
-                choosesCharacterId = 5;
+            case tortoise_characterMode3.AU_CI:
+                choosesCharacterId = tortoise_characterMode3.AU_CI;
                 PlayCustomAudio(au_ci, false);
                 yield return new WaitForSeconds(au_ci.length);
                 break;
-            case 6:
-                choosesCharacterId = 6;
+            case tortoise_characterMode3.AU_CHI:
+                choosesCharacterId = tortoise_characterMode3.AU_CHI;
                 PlayCustomAudio(au_chi, false);
                 yield return new WaitForSeconds(au_chi.length);
                 break;
-            case 7:
-                choosesCharacterId = 7;
+            case tortoise_characterMode3.AU_RI:
+                choosesCharacterId = tortoise_characterMode3.AU_RI;
                 PlayCustomAudio(au_ri, false);
                 yield return new WaitForSeconds(au_ri.length);
                 break;           

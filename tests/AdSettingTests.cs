@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 26: AdSetting, offline from PlayerPrefs and online through the stand-in server.</summary>
+/// <summary>AdSetting, offline from PlayerPrefs and online through the stand-in server.</summary>
 public class AdSettingTests : SceneTest, IDisposable
 {
     readonly List<string> heard = new List<string>();

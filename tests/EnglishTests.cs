@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 to 24: the English games.</summary>
+/// <summary>The English games.</summary>
 public class EnglishTests : SceneTest
 {
     static readonly string[] Fruits = { "Apple", "Banana", "Orange", "Peach" };

@@ -4,7 +4,7 @@ using DragonBones;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 31: the fish.</summary>
+/// <summary>The fish.</summary>
 public class FishTests : SceneTest
 {
     static object Field(FishObject fish, string name)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 to 8: the listening games on pinyin initials.</summary>
+/// <summary>The listening games on pinyin initials.</summary>
 public class ListeningTests : SceneTest
 {
     static readonly Dictionary<string, string> Values = new Dictionary<string, string> {

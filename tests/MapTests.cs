@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 25, 27 and 28: scene loading, the world map and the return buttons.</summary>
+/// <summary>Scene loading, the world map and the return buttons.</summary>
 public class MapTests : SceneTest
 {
     static void Load(string scene) { SceneManager.LoadScene(scene); EngineHost.Step(); }

@@ -3,7 +3,7 @@ using DragonBones;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 13: the water, mushroom, wolf, deer and apple games.</summary>
+/// <summary>The water, mushroom, wolf, deer and apple games.</summary>
 public class PictureGameTests : SceneTest
 {
     static string Last(GameObject go) { return go.GetComponent<UnityArmatureComponent>().animation.lastAnimationName; }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 14, 15, 17 and 18: tortoise games 1 and 2, ancient-tree games 2 and 3.</summary>
+/// <summary>Tortoise games 1 and 2, ancient-tree games 2 and 3.</summary>
 public class TortoiseTreeTests : SceneTest
 {
     static string Last(GameObject go) { return go.GetComponent<DragonBones.UnityArmatureComponent>().animation.lastAnimationName; }

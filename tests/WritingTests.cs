@@ -4,7 +4,7 @@ using DragonBones;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 29 and 30: the writing game and the stroke demo.</summary>
+/// <summary>The writing game and the stroke demo.</summary>
 public class WritingTests : SceneTest
 {
     static iTweenPath Path(string name, Transform parent, params Vector3[] nodes)

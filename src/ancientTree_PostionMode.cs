@@ -5,11 +5,11 @@ public class ancientTree_PostionMode
 {
 	//	古代樹の位置存储用データﾓﾃﾞﾙ
 
-	public static string GE_AMATION_NORMAL = "29";
 	/// <summary>
 	/// These strings are animation names looked up in the armature, not numbers; a rename in the
 	/// DragonBones data must be matched here.
 	/// </summary>
+	public static string GE_AMATION_NORMAL = "29";
 	public static string KE_AMATION_NORMAL = "41";
 	public static string HE_AMATION_NORMAL = "53";
 	public static string GA_AMATION_NORMAL = "17";
